@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Start and Update are empty, so this component has no runtime effect.
+/// </summary>
+public class FirstText : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+     
+    void Update()
+    {
+        
+    }
+}

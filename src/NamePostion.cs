@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class NamePostion : MonoBehaviour
+{
+    /// <summary>
+    /// This field hides the inherited Object.name, so setting it does not rename the GameObject.
+    /// </summary>
+    public string name;
+}
