@@ -28,12 +28,12 @@ public class TimeOut : MonoBehaviour
 			if(Camera.main.GetComponent<QDGlobal>().OurPlayers[Camera.main.GetComponent<QDGlobal>().OurPlayers.Length-i-1].tag=="Player")
 			{
 				// Each player needs child 0 holding a child 1 with NamePostion.
-				rankName[i].text = Camera.main.GetComponent<QDGlobal>().OurPlayers[Camera.main.GetComponent<QDGlobal>().OurPlayers.Length - i - 1].transform.GetChild(0).transform.GetChild(1).GetComponent<NamePostion>().name;                           
+				rankName[i].text = Camera.main.GetComponent<QDGlobal>().OurPlayers[Camera.main.GetComponent<QDGlobal>().OurPlayers.Length - i - 1].transform.GetChild(0).transform.GetChild(1).GetComponent<NamePosition>().name;                           
 				rankScale[i].text = Camera.main.GetComponent<QDGlobal>().OurPlayers[Camera.main.GetComponent<QDGlobal>().OurPlayers.Length - i - 1].GetComponent<SnakeController>().Score.ToString();                    
 			}	
 			else
 			{
-				rankName[i].text= Camera.main.GetComponent<QDGlobal>().OurPlayers[Camera.main.GetComponent<QDGlobal>().OurPlayers.Length - i - 1].transform.GetChild(0).transform.GetChild(1).GetComponent<NamePostion>().name;                           
+				rankName[i].text= Camera.main.GetComponent<QDGlobal>().OurPlayers[Camera.main.GetComponent<QDGlobal>().OurPlayers.Length - i - 1].transform.GetChild(0).transform.GetChild(1).GetComponent<NamePosition>().name;                           
 				rankScale[i].text = Camera.main.GetComponent<QDGlobal>().OurPlayers[Camera.main.GetComponent<QDGlobal>().OurPlayers.Length - i - 1].GetComponent<SnakeController>().Score.ToString();                  
 			}																													
 		}

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class NamePostion : MonoBehaviour
+public class NamePosition : MonoBehaviour
 {
     /// <summary>
     /// This field hides the inherited Object.name, so setting it does not rename the GameObject.
