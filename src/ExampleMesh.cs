@@ -90,6 +90,9 @@ public class ExampleMesh : MonoBehaviour
         // The explosion prefab comes from QDGlobal on cam, so cam must be assigned before any
         // build.
         poly1.GetComponent<DestructorBehaviour>().explosionparticle = cam.GetComponent<QDGlobal>().explosionColor;
+        poly1.GetComponent<DestructorBehaviour>().controller = GetComponent<SnakeController>();
+        poly1.GetComponent<DestructorBehaviour>().texture = new Texture2D(1, 1);
+        poly1.GetComponent<DestructorBehaviour>().color = GetComponent<SnakeController>().Mat.col;
     }
 
     public Mesh Triangulate(List<Vector3> points)
@@ -227,6 +230,9 @@ public class ExampleMesh : MonoBehaviour
         poly1.transform.position = new Vector3(poly1.transform.position.x, transform.position.y, poly1.transform.position.z);
         poly1.AddComponent<DestructorBehaviour>();
         poly1.GetComponent<DestructorBehaviour>().explosionparticle = cam.GetComponent<QDGlobal>().explosionColor;
+        poly1.GetComponent<DestructorBehaviour>().controller = GetComponent<SnakeController>();
+        poly1.GetComponent<DestructorBehaviour>().texture = new Texture2D(1, 1);
+        poly1.GetComponent<DestructorBehaviour>().color = GetComponent<SnakeController>().Mat.col;
 
 
     }

@@ -53,6 +53,7 @@ public class Service : MonoBehaviour
             GameObject obj;
             obj = GameObject.Find("MainCanvas");
             BackmenuButton = obj.transform.Find("BackmenuButton").gameObject;
+            soundManager = FindObjectOfType<DashyCube.SoundManager>();
         }
     }
 
@@ -114,6 +115,7 @@ public class Service : MonoBehaviour
         bool result = bool.Parse(str);
         if (result)
         {
+            _Coin = PlayerPrefs.GetInt("Coin", 0);
             if (order_num == 1)
             {
                 _Coin = PlayerPrefs.GetInt("Coin", 0) + 500;
@@ -312,6 +314,7 @@ public class Service : MonoBehaviour
     public void GetEx_ID(string str)
     {
         int num = int.Parse(str);
+        _Coin = PlayerPrefs.GetInt("Coin", 0);
         if (num == 1)
         {
             _Coin = PlayerPrefs.GetInt("Coin", 0) + 500;

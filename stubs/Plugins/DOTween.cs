@@ -160,32 +160,32 @@ namespace DG.Tweening
     public sealed class Sequence : Tween
     {
         private readonly List<Tween> children = new List<Tween>();
-        private float lastAppendStart;
+        private float lastStart;           // position of the last tween added, where Join places the next
 
         internal Sequence() { }
 
         public Sequence Append(Tween t)
         {
-            return Place(t, duration, true);
+            return Place(t, duration);
         }
 
         public Sequence Join(Tween t)
         {
-            return Place(t, lastAppendStart, false);
+            return Place(t, lastStart);
         }
 
         public Sequence Insert(float atPosition, Tween t)
         {
-            return Place(t, atPosition, false);
+            return Place(t, atPosition);
         }
 
-        private Sequence Place(Tween t, float position, bool append)
+        private Sequence Place(Tween t, float position)
         {
             if (t == null) return this;
             DOTweenUpdater.Remove(t);
             t.inSequence = true;
             t.seqStart = position;
-            if (append) lastAppendStart = position;
+            lastStart = position;
             children.Add(t);
             // A child that loops forever counts as one loop inside a sequence.
             float span = t.loops < 0 ? t.duration : t.FullDuration;

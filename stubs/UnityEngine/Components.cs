@@ -171,8 +171,15 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public readonly List<string> triggers = new List<string>();
+        public List<string> triggers { get; private set; } = new List<string>();
         public void SetTrigger(string name) => triggers.Add(name);
+        // A copy starts with triggers of its own.
+        internal override Object CloneShallow()
+        {
+            var copy = (Animator)base.CloneShallow();
+            copy.triggers = new List<string>();
+            return copy;
+        }
     }
 
     public class ParticleSystem : Component
@@ -316,7 +323,9 @@ namespace UnityEngine.SceneManagement
                 Engine.DestroyNow(go);
             unloading = false;
             active = name;
-            sceneLoaded?.Invoke(GetActiveScene(), LoadSceneMode.Single);
+            Engine.loading = true;
+            try { sceneLoaded?.Invoke(GetActiveScene(), LoadSceneMode.Single); }
+            finally { Engine.AwakeScene(); }
         }
 
         internal static void Reset()

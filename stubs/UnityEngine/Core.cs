@@ -27,7 +27,7 @@ namespace UnityEngine
         public override bool Equals(object o) => o is Object other ? this == other : o == null && IsNull(this);
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name;
-        internal Object CloneShallow() => (Object)MemberwiseClone();
+        internal virtual Object CloneShallow() => (Object)MemberwiseClone();
 
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
@@ -89,7 +89,7 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
             components.Add(c);
-            if (inScene && activeInHierarchy) Engine.Awaken(c);
+            if (inScene && activeInHierarchy && !Engine.loading) Engine.Awaken(c);
             return c;
         }
 
@@ -425,6 +425,7 @@ namespace UnityEngine
             destroys.Clear();
             frameCount = 0;
             fixedAccumulator = 0;
+            loading = false;
             Time.now = Time.unscaledNow = Time.frameDelta = Time.unscaledFrameDelta = 0;
             Time.timeScale = 1;
             PlayerPrefs.DeleteAll();
@@ -490,9 +491,18 @@ namespace UnityEngine
             else if (c is MonoBehaviour on && on.enabled) Call(on, "OnEnable");
         }
 
+        // While the host builds a loaded scene, Awake and OnEnable wait until the whole scene is there.
+        internal static bool loading;
+
+        internal static void AwakeScene()
+        {
+            loading = false;
+            foreach (var mb in Behaviours()) if (!mb.awoken && !mb.destroyed) Awaken(mb);
+        }
+
         internal static void ActivationChanged(GameObject go, bool nowActive)
         {
-            if (!go.inScene) return;
+            if (!go.inScene || loading) return;
             foreach (var c in go.components.ToList())
             {
                 if (!(c is MonoBehaviour mb) || mb.destroyed) continue;

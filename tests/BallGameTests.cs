@@ -1,0 +1,273 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The ball game (B1 to B7) in the example's scene Field.</summary>
+public class BallGameTests
+{
+    const string P = "\"Player(Clone)\"", B = "\"Ball(Clone)\"";
+    static GameObject Go(string name) => GameObject.Find(name);
+    static GameManager Game => Go("GameManager").GetComponent<GameManager>();
+    static GameObject Player => Go("Player(Clone)");
+    static GameObject Ball => Go("Ball(Clone)");
+    static bool Kinematic(GameObject go) => go.GetComponent<Rigidbody>().isKinematic;
+    static void Near(Vector3 want, Vector3 got, float within = 1e-3f) =>
+        Assert.True((want - got).magnitude < within, want + " != " + got);
+
+    /// <summary>Loads Field and presses the start button; both teams are out 0.1 s later.</summary>
+    static void Kickoff()
+    {
+        Host.Load("Field");
+        Host.Do("click Canvas StartGame", "run 0.1");
+    }
+
+    [Fact]
+    public void B1_KickOff()
+    {
+        Host.Load("Field");
+        Host.Do("click Canvas StartGame");
+        Near(new Vector3(-10, 1.55f, 0), Player.transform.position);
+        Near(Vector3.right, Player.transform.forward);
+        Near(new Vector3(0, 0.2f, 0), Ball.transform.position);
+        var follow = Camera.main.GetComponent<CameraController>();
+        Assert.True(follow.enabled);
+        Assert.Equal(Player.transform, follow.target);
+        Assert.Empty(Game.teamA);
+
+        Host.Do("run 0.05");
+        foreach (var (team, points, group) in new[] { (Game.teamA, Game.teamASpawnPos, Game.TeamAgroup), (Game.teamB, Game.teamBSpawnPos, Game.TeamBgroup) })
+        {
+            Assert.Equal(points.Select(p => p.position), team.Select(m => m.transform.position));
+            Assert.All(team, m => Assert.Equal(group, m.transform.parent));
+            Assert.All(team, m => Assert.InRange(m.GetComponent<AIController>().speed, 2, 4));
+        }
+    }
+
+    [Fact]
+    public void B2_MatchClock()
+    {
+        Host.Load("Field");
+        GameManager.timer = null;
+        Host.Do("run 1");
+        Assert.Equal(90, Game.timeLeft);
+        Host.Do("click Canvas StartGame", "run 9.8");
+        Assert.Equal("01 : 15", GameManager.timer);
+        Assert.False(Game.gameOver);
+        Host.Do("run 51");
+        Assert.True(Game.gameOver);
+        Assert.Single(AndroidJavaObject.Calls, "show_Inter_Ad()");
+    }
+
+    [Fact]
+    public void B3_PlayerRunning()
+    {
+        Kickoff();
+        var anim = Player.GetComponentInChildren<CharacterAnimations>();
+        GameObject bubble = Player.GetComponent<PlayerMovement>().speedBubble.gameObject;
+        Vector3 from = Player.transform.position;
+        Host.Do("stick 1 0", "run 1");
+        Assert.Equal(180, Player.transform.eulerAngles.y, 2);
+        Near(from + new Vector3(0, 0, -9), Player.transform.position, 0.01f);
+        Assert.Equal(CharacterAnimations.AnimationState.WithoutBallRunning, anim.currentState);
+        Assert.True(bubble.activeSelf);
+
+        from = Player.transform.position;
+        Host.Do("stick 0 0", "run 0.5");
+        Near(from, Player.transform.position);
+        Assert.Equal(CharacterAnimations.AnimationState.Idle1, anim.currentState);
+        Assert.False(bubble.activeSelf);
+
+        Host.Do($"touch {P} {B}");
+        Assert.Equal(CharacterAnimations.AnimationState.WithBallRunning, anim.currentState);
+        Assert.True(bubble.activeSelf);
+
+        Player.transform.position = new Vector3(0, 3, 0);
+        Host.Do("run 0.1");
+        Assert.Equal(1.55f, Player.transform.position.y);
+    }
+
+    [Fact]
+    public void B4_PlayerBallPlay()
+    {
+        Kickoff();
+        GameObject player = Player;
+        var control = player.GetComponent<PlayerController>();
+        Host.Do($"touch {P} {B}");
+        Assert.Equal(player.transform, Ball.transform.parent);
+        Near(new Vector3(0, 1.25f, 1.25f), Ball.transform.localPosition);
+        Assert.True(control.isCarringBall);
+
+        // A RedOpponent takes the ball: it drops and the player is pushed back for 0.45 s.
+        Vector3 from = player.transform.position;
+        Host.Do($"touch {P} TeamB0");
+        Assert.Null(Ball.transform.parent);
+        Assert.True(control.playerMovingBack);
+        Host.Do("run 0.3");
+        Assert.False(control.playerMovingBack);
+        Assert.True(Kinematic(player));
+        Near(from + new Vector3(-4.5f, 0, 0), player.transform.position, 0.3f);
+
+        // Without the ball the player flings RedOpponents away; each is replaced 2 s later.
+        GameObject b1 = Go("TeamB1"), b2 = Go("TeamB2");
+        Host.Do($"touch {P} TeamB1", $"touch {P} TeamB2");
+        Assert.Null(b1.GetComponent<Collider>());
+        Assert.True(b1.GetComponent<Rigidbody>().velocity.y > 0);
+        while (Game.teamB.Count < 5) Engine.Frame();
+        Assert.False(b1);
+        Assert.False(b2);
+        Assert.Equal(new[] { Game.teamBSpawnPos[1].position, Game.teamBSpawnPos[2].position }, Game.teamB.Skip(3).Select(m => m.transform.position));
+
+        // A touchdown: the win camera, slow motion, one point for team A.
+        Host.Do($"touch {P} {B}", $"touch {P} BlueEnd");
+        Camera win = Go("Win Camera").GetComponent<Camera>();
+        Assert.Equal(2, win.depth);
+        Near(player.transform.position + new Vector3(0, 4, -8), win.transform.position);
+        Assert.Equal(0.5f, Time.timeScale);
+        Assert.Equal(1, Game.teamAScore);
+    }
+
+    [Fact]
+    public void B5_AITeams()
+    {
+        Kickoff();
+        GameObject a0 = Go("TeamA0"), a1 = Go("TeamA1"), b0 = Go("TeamB0");
+        var ai = a0.GetComponent<AIController>();
+        Assert.Equal(Ball.transform, ai.Target);
+        Vector3 from = a0.transform.position;
+        Host.Do("run 0.5");
+        Assert.Equal(ai.speed * 0.75f, (a0.transform.position - from).magnitude, 1);
+        Near((Ball.transform.position - a0.transform.position).normalized, a0.transform.forward, 0.1f);
+
+        Host.Do($"touch TeamA0 {B}", "run 0.5");
+        Assert.Equal(a0.transform, Ball.transform.parent);
+        Near(new Vector3(0, 1.2f, 0.9f), Ball.transform.localPosition);
+        Assert.Equal(Go("BlueEnd").transform, ai.Target);
+        Assert.Equal(new[] { "Idle1", "RunningWithoutBall", "RunningWithBall" }, a0.GetComponentInChildren<Animator>().triggers);
+
+        // Team B tackles the carrier: the ball drops and the carrier is knocked back for 1 s.
+        Host.Do("touch TeamB0 TeamA0");
+        Assert.Null(Ball.transform.parent);
+        Assert.False(ai.enabled);
+        Host.Do("run 0.7");
+        Assert.True(ai.enabled && Kinematic(a0));
+
+        // ... and a player without it is flung, hidden after 2 s and back at a Team A spawn point.
+        Host.Do("touch TeamB1 TeamA1");
+        Assert.False(Kinematic(a1));
+        Host.Do("run 1.35");
+        Assert.True(a1.activeSelf && Kinematic(a1));
+        Assert.Contains(Game.teamASpawnPos.Skip(1), p => (p.position - a1.transform.position).magnitude < 0.25f);
+
+        // A team B carrier that meets team A drops the ball and is knocked back for 0.3 s.
+        Host.Do($"touch TeamB0 {B}", "touch TeamB0 TeamA2");
+        Assert.Null(Ball.transform.parent);
+        Assert.False(Kinematic(b0));
+        Host.Do("run 0.2");
+        Assert.True(Kinematic(b0));
+
+        Host.Do($"touch TeamB0 {B}", "touch TeamB0 RedEnd");
+        Assert.Equal((0, 1), (Game.teamAScore, Game.teamBScore));
+        Assert.Equal(2, Go("Win Camera").GetComponent<Camera>().depth);
+        Assert.Equal(0.5f, Time.timeScale);
+    }
+
+    /// <summary>An AIPlayerController player, as the script looks it up; nothing in Field spawns one.</summary>
+    static GameObject AIPlayer(string name)
+    {
+        var ai = new GameObject(name) { tag = "Opponent" };
+        ai.transform.position = new Vector3(10, 1.55f, 0);
+        foreach (string child in new[] { "Model", "Dust" }) new GameObject(child).transform.SetParent(ai.transform);
+        ai.transform.GetChild(0).gameObject.AddComponent<Animator>();
+        ai.transform.GetChild(0).gameObject.AddComponent<CharacterAnimations>();
+        ai.transform.GetChild(1).gameObject.AddComponent<ParticleSystem>();
+        ai.AddComponent<Rigidbody>().isKinematic = true;
+        ai.AddComponent<AIController>();
+        ai.AddComponent<AIPlayerController>().endPoint = Go("RedEnd").transform;
+        ai.AddComponent<SphereCollider>().isTrigger = true;
+        ai.AddComponent<CapsuleCollider>();
+        return ai;
+    }
+
+    [Fact]
+    public void B6_OtherAI()
+    {
+        Kickoff();
+        GameObject red = AIPlayer("Red"), other = AIPlayer("Other");
+        var ai = red.GetComponent<AIController>();
+        Host.Do("run 0.1");
+        Assert.Equal(Ball.transform, ai.Target);
+        Host.Do($"touch {P} {B}");
+        Assert.Equal(Player.transform, ai.Target);
+
+        // It tackles the carrier: the ball drops and the player is pushed back for 0.45 s.
+        Host.Do($"touch Red {P}");
+        Assert.Null(Ball.transform.parent);
+        Assert.False(Kinematic(Player));
+        Host.Do("run 0.3");
+        Assert.True(Kinematic(Player));
+
+        Host.Do($"touch Red {B}");
+        Assert.Equal(red.transform, Ball.transform.parent);
+        Assert.Equal(Go("RedEnd").transform, ai.Target);
+
+        // Another AI player knocks the carrier out: the ball drops, the carrier goes after 2 s.
+        Host.Do("touch Other Red");
+        Assert.Null(Ball.transform.parent);
+        Assert.Null(red.GetComponent<Collider>());
+        Host.Do("run 1.4");
+        Assert.False(red);
+
+        // A carrier that meets the player loses the ball and goes after 1.5 s.
+        Host.Do($"touch Other {B}", $"touch Other {P}");
+        Assert.Null(Ball.transform.parent);
+        Assert.Null(other.GetComponent<Collider>());
+        Host.Do("run 1");
+        Assert.False(other);
+    }
+
+    [Fact]
+    public void B7_Reset()
+    {
+        Kickoff();
+        GameObject player = Player, a0 = Go("TeamA0"), b0 = Go("TeamB0");
+        Host.Do($"touch TeamA0 {B}", "touch TeamA0 BlueEnd", "run 0.9");
+        Assert.True(Game.AddScore && player);
+        Host.Do("run 0.2");
+        Assert.Equal(1.5f, Time.timeScale);
+        Assert.Equal(-1, Go("Win Camera").GetComponent<Camera>().depth);
+        Assert.False(Game.AddScore);
+        Assert.False(player || a0 || b0);
+        Near(new Vector3(-10, 1.55f, 0), Player.transform.position);
+        Assert.Single(GameObject.FindGameObjectsWithTag("Ball"));
+        Host.Do("run 0.1");
+        Assert.Equal((3, 3), (Game.teamA.Count(m => m), Game.teamB.Count(m => m)));
+    }
+
+    /// <summary>Up the stick runs +x on the field, right runs -z, in every quadrant.</summary>
+    [Fact]
+    public void JoystickAngleByQuadrant()
+    {
+        Kickoff();
+        foreach (var (h, v) in new[] { (0, 1), (1, 1), (1, 0), (1, -1), (0, -1), (-1, -1), (-1, 0), (-1, 1) })
+        {
+            Vector3 from = Player.transform.position;
+            Host.Do($"stick {h} {v}", "run 0.5");
+            Near(from + new Vector3(v, 0, -h).normalized * 4.5f, Player.transform.position, 0.01f);
+        }
+    }
+
+    [Fact]
+    public void ScoreCountedOncePerTouchdown()
+    {
+        Kickoff();
+        Host.Do($"touch {P} {B}", $"touch {P} BlueEnd", $"touch {P} BlueEnd");
+        Assert.Equal(1, Game.teamAScore);
+        Host.Do("run 1.2");
+
+        // At the other side's end a carrier scores nothing; at its own, once until the Reset.
+        Host.Do($"touch TeamA0 {B}", "touch TeamA0 RedEnd");
+        Assert.Equal((1, 0), (Game.teamAScore, Game.teamBScore));
+        Host.Do("touch TeamA0 BlueEnd", "touch TeamA0 BlueEnd");
+        Assert.Equal(2, Game.teamAScore);
+    }
+}
