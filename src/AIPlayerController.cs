@@ -165,8 +165,8 @@ public class AIPlayerController : MonoBehaviour
     {
         if (other.GetComponent<AIPlayerController>().isAICarringBall)
         {
-            // Find looks for a direct child named exactly "Ball".
-            GameObject tempBall = other.transform.Find("Ball").gameObject;
+            // Find looks for a direct child named exactly "Ball(Clone)", the ball that GameManager spawns.
+            GameObject tempBall = other.transform.Find("Ball(Clone)").gameObject;
             tempBall.transform.parent = null;
             tempBall.GetComponent<CapsuleCollider>().enabled = true;
             tempBall.GetComponent<Rigidbody>().isKinematic = false;
@@ -201,7 +201,7 @@ public class AIPlayerController : MonoBehaviour
     {
         if (other.GetComponent<PlayerController>().isCarringBall)
         {
-            GameObject tempBall = other.transform.Find("Ball").gameObject;
+            GameObject tempBall = other.transform.Find("Ball(Clone)").gameObject;
             tempBall.transform.parent = null;
             tempBall.GetComponent<CapsuleCollider>().enabled = true;
             tempBall.GetComponent<Rigidbody>().isKinematic = false;

@@ -7,9 +7,6 @@ public class SoundBtnConsole : MonoBehaviour
     public AudioSource audioSource;
     void Start()
     {
-        // On a later menu visit the scene's own music copy is destroyed (GameBGM keeps the first),
-        // so the button drives the music that plays.
-        if (!audioSource) audioSource = GameBGM.instance.GetComponent<AudioSource>();
         // The flag is inverted: AllSoundPlay true means muted, with volume 0 and the soundOff
         // sprite.
         if (GlobalValue.AllSoundPlay == false)

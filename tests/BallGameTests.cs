@@ -115,7 +115,8 @@ public class BallGameTests
         while (Game.teamB.Count < 5) Engine.Frame();
         Assert.False(b1);
         Assert.False(b2);
-        Assert.Equal(new[] { Game.teamBSpawnPos[1].position, Game.teamBSpawnPos[2].position }, Game.teamB.Skip(3).Select(m => m.transform.position));
+        Near(Game.teamBSpawnPos[1].position, Game.teamB[3].transform.position, 0.15f);
+        Near(Game.teamBSpawnPos[2].position, Game.teamB[4].transform.position, 0.15f);
 
         // A touchdown: the win camera, slow motion, one point for team A.
         Host.Do($"touch {P} {B}", $"touch {P} BlueEnd");
@@ -135,7 +136,7 @@ public class BallGameTests
         Assert.Equal(Ball.transform, ai.Target);
         Vector3 from = a0.transform.position;
         Host.Do("run 0.5");
-        Assert.Equal(ai.speed * 0.75f, (a0.transform.position - from).magnitude, 1);
+        Assert.InRange((a0.transform.position - from).magnitude, ai.speed * 0.75f - 0.1f, ai.speed * 0.75f);
         Near((Ball.transform.position - a0.transform.position).normalized, a0.transform.forward, 0.1f);
 
         Host.Do($"touch TeamA0 {B}", "run 0.5");

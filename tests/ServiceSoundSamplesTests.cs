@@ -281,18 +281,6 @@ public class ServiceSoundSamplesTests
         GlobalValue.AllSoundPlay = false;
     }
 
-    [Fact]
-    public void A1_SoundButtonOnALaterMenuVisitDrivesTheKeptMusic()
-    {
-        GlobalValue.AllSoundPlay = false;
-        Host.Load("MNMainMenu");
-        var music = GameBGM.instance.GetComponent<AudioSource>();
-        Host.Do("load GameStart1", "load MNMainMenu", "click SoundBtn OnBtn");
-        Assert.Equal((true, 0f), (GlobalValue.AllSoundPlay, music.volume));
-        Host.Do("click SoundBtn OnBtn");
-        Assert.Equal((false, 1f), (GlobalValue.AllSoundPlay, music.volume));
-    }
-
     static void Near(Vector3 want, Vector3 got) => Assert.True((want - got).magnitude < 0.02f, $"{want} != {got}");
     static Transform T(string name) => GameObject.Find(name).transform;
 

@@ -53,7 +53,7 @@ namespace DG.Tweening
         internal bool relative;
         internal bool started, complete, killed, inSequence;
         internal float elapsed;
-        internal float createdAt;          // Time.time when made
+        internal int createdAt;            // Time.frameCount when made
         internal float seqStart;           // position inside its sequence
 
         internal bool TargetGone { get { return hasTarget && target == null; } }
@@ -233,7 +233,7 @@ namespace DG.Tweening
                 UnityEngine.Object.DontDestroyOnLoad(go);
                 instance = go.AddComponent<DOTweenUpdater>();
             }
-            t.createdAt = Time.time;
+            t.createdAt = Time.frameCount;
             instance.tweens.Add(t);
         }
 
@@ -266,7 +266,7 @@ namespace DG.Tweening
                 if (t.killed || t.complete) continue;
                 if (t.TargetGone) { t.killed = true; continue; }
                 // Made during this frame: it first runs in the next one.
-                if (!t.started && t.createdAt == Time.time && dt > 0f) continue;
+                if (!t.started && t.createdAt == Time.frameCount) continue;
                 try
                 {
                     if (!t.started) t.Startup();
