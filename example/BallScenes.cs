@@ -41,7 +41,7 @@ public static partial class Scenes
         game.ballPrefab = ball;
 
         GameObject canvas = Obj("Canvas");
-        canvas.AddComponent<CanvasScript>();
+        canvas.AddComponent<CanvasScript>().timerText = Label("Timer", canvas);
         Obj("Fixed Joystick", canvas).AddComponent<FixedJoystick>();
 
         // FirstStep turns the follow camera on and points it at the player.

@@ -221,6 +221,7 @@ public class SnakeGameTests
 
         Host.Do("touch AiSnake Piece3");
         Near(Find("Piece3").transform.position, agent.destination);
+        Near(Find("Piece3").transform.position, ai.GetComponent<AiBehaviour>().trackedPoint);
         Host.Do("key k");
         Assert.Equal(7, ai.transform.childCount);
         Assert.Equal(106, ai.GetComponent<PathExample>().pathLength);
