@@ -63,6 +63,32 @@ public static partial class Scenes
             zone.transform.position = new Vector3(x, 0, 0);
             zone.AddComponent<BoxCollider>().isTrigger = true;
         }
+
+        // Two AIPlayerController players, which run the ball to BlueEnd. The start button's click
+        // list shows them beside CanvasScript.StartGame, as their Start looks up the player and the
+        // ball that StartGame spawns.
+        GameObject others = Obj("OtherAI");
+        for (int n = 1; n <= 2; n++)
+        {
+            GameObject ai = Obj("AIPlayer" + n, others, "Opponent");
+            ai.transform.position = new Vector3(10, 1.55f, 8 * n - 12);
+            Model(ai);
+            Obj("Dust", ai).AddComponent<ParticleSystem>();
+            ai.AddComponent<Rigidbody>().isKinematic = true;
+            ai.AddComponent<AIController>().speed = 3;
+            ai.AddComponent<AIPlayerController>().endPoint = GameObject.Find("BlueEnd").transform;
+            ai.AddComponent<SphereCollider>().isTrigger = true;
+            ai.AddComponent<CapsuleCollider>();
+        }
+        others.SetActive(false);
+        canvas.AddComponent<StartButton>().alsoShows = others;
+    }
+
+    // The host's part of the start button: the rest of its click list.
+    class StartButton : MonoBehaviour
+    {
+        public GameObject alsoShows;
+        void StartGame() => alsoShows.SetActive(true);
     }
 
     /// <summary>Three spawn points across the field at x, facing yaw.</summary>

@@ -51,7 +51,7 @@ public class BallGameTests
         Host.Do("run 1");
         Assert.Equal(90, Game.timeLeft);
         Host.Do("click Canvas StartGame", "run 9.8");
-        Assert.Equal("01 : 15", GameManager.timer);
+        Assert.Equal("01 : 15", Go("Timer").GetComponent<UnityEngine.UI.Text>().text);
         Assert.False(Game.gameOver);
         Host.Do("run 51");
         Assert.True(Game.gameOver);
@@ -172,28 +172,11 @@ public class BallGameTests
         Assert.Equal(0.5f, Time.timeScale);
     }
 
-    /// <summary>An AIPlayerController player, as the script looks it up; nothing in Field spawns one.</summary>
-    static GameObject AIPlayer(string name)
-    {
-        var ai = new GameObject(name) { tag = "Opponent" };
-        ai.transform.position = new Vector3(10, 1.55f, 0);
-        foreach (string child in new[] { "Model", "Dust" }) new GameObject(child).transform.SetParent(ai.transform);
-        ai.transform.GetChild(0).gameObject.AddComponent<Animator>();
-        ai.transform.GetChild(0).gameObject.AddComponent<CharacterAnimations>();
-        ai.transform.GetChild(1).gameObject.AddComponent<ParticleSystem>();
-        ai.AddComponent<Rigidbody>().isKinematic = true;
-        ai.AddComponent<AIController>();
-        ai.AddComponent<AIPlayerController>().endPoint = Go("RedEnd").transform;
-        ai.AddComponent<SphereCollider>().isTrigger = true;
-        ai.AddComponent<CapsuleCollider>();
-        return ai;
-    }
-
     [Fact]
     public void B6_OtherAI()
     {
         Kickoff();
-        GameObject red = AIPlayer("Red"), other = AIPlayer("Other");
+        GameObject red = Go("AIPlayer1"), other = Go("AIPlayer2");
         var ai = red.GetComponent<AIController>();
         Host.Do("run 0.1");
         Assert.Equal(Ball.transform, ai.Target);
@@ -201,25 +184,25 @@ public class BallGameTests
         Assert.Equal(Player.transform, ai.Target);
 
         // It tackles the carrier: the ball drops and the player is pushed back for 0.45 s.
-        Host.Do($"touch Red {P}");
+        Host.Do($"touch AIPlayer1 {P}");
         Assert.Null(Ball.transform.parent);
         Assert.False(Kinematic(Player));
         Host.Do("run 0.3");
         Assert.True(Kinematic(Player));
 
-        Host.Do($"touch Red {B}");
+        Host.Do($"touch AIPlayer1 {B}");
         Assert.Equal(red.transform, Ball.transform.parent);
-        Assert.Equal(Go("RedEnd").transform, ai.Target);
+        Assert.Equal(Go("BlueEnd").transform, ai.Target);
 
         // Another AI player knocks the carrier out: the ball drops, the carrier goes after 2 s.
-        Host.Do("touch Other Red");
+        Host.Do("touch AIPlayer2 AIPlayer1");
         Assert.Null(Ball.transform.parent);
         Assert.Null(red.GetComponent<Collider>());
         Host.Do("run 1.4");
         Assert.False(red);
 
         // A carrier that meets the player loses the ball and goes after 1.5 s.
-        Host.Do($"touch Other {B}", $"touch Other {P}");
+        Host.Do($"touch AIPlayer2 {B}", $"touch AIPlayer2 {P}");
         Assert.Null(Ball.transform.parent);
         Assert.Null(other.GetComponent<Collider>());
         Host.Do("run 1");
