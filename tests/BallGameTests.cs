@@ -222,7 +222,7 @@ public class BallGameTests
         Assert.False(Game.AddScore);
         Assert.False(player || a0 || b0);
         Near(new Vector3(-10, 1.55f, 0), Player.transform.position);
-        Assert.Single(GameObject.FindGameObjectsWithTag("Ball"));
+        Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.tag == "Ball");
         Host.Do("run 0.1");
         Assert.Equal((3, 3), (Game.teamA.Count(m => m), Game.teamB.Count(m => m)));
     }

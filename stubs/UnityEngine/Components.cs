@@ -10,12 +10,11 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Impulse }
 
     public class Rigidbody : Component
     {
         public bool isKinematic;
-        public bool useGravity = true;
         public bool freezeRotation;
         public float mass = 1;
         public Vector3 velocity;
@@ -24,13 +23,7 @@ namespace UnityEngine
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
             if (isKinematic) return;
-            switch (mode)
-            {
-                case ForceMode.Force: velocity += force / mass * Time.fixedDeltaTime; break;
-                case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
-                default: velocity += force; break;
-            }
+            velocity += mode == ForceMode.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
         }
 
         internal void Step(float dt)
@@ -60,8 +53,8 @@ namespace UnityEngine
         }
     }
     public class SphereCollider : Collider { public float radius = 0.5f; }
-    public class BoxCollider : Collider { public Vector3 size = Vector3.one; }
-    public class CapsuleCollider : Collider { public float radius = 0.5f; public float height = 2; }
+    public class BoxCollider : Collider { }
+    public class CapsuleCollider : Collider { }
     public class MeshCollider : Collider { public bool convex; public Mesh sharedMesh; }
     public class CharacterController : Collider
     {
@@ -153,7 +146,6 @@ namespace UnityEngine
         const float PixelsPerUnit = 10, CentreX = 540, CentreY = 960;
         public float depth;
         public float orthographicSize = 5;
-        public float fieldOfView = 60;
         public static Camera main =>
             Engine.SceneObjects().Where(g => g.activeInHierarchy && g.tag == "MainCamera")
                 .Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c && c.enabled);

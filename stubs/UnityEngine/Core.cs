@@ -110,7 +110,6 @@ namespace UnityEngine
             return default;
         }
 
-        public bool CompareTag(string t) => tag == t;
 
         public static GameObject Find(string name)
         {
@@ -125,8 +124,6 @@ namespace UnityEngine
         public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject FindGameObjectWithTag(string tag) =>
             Engine.SceneObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
-        public static GameObject[] FindGameObjectsWithTag(string tag) =>
-            Engine.SceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 
         /// <summary>Calls the named method on every MonoBehaviour of this object, with arg when it takes one.</summary>
         public void SendMessage(string methodName, object value = null)
@@ -147,7 +144,6 @@ namespace UnityEngine
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public bool CompareTag(string t) => gameObject.tag == t;
         public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
     }
 
@@ -263,7 +259,6 @@ namespace UnityEngine
             set => localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 up => rotation * Vector3.up;
         public Vector3 right => rotation * Vector3.right;
@@ -317,8 +312,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime => (float)unscaledFrameDelta;
         public static float time => (float)now;
         public static double timeAsDouble => now;
-        public static float unscaledTime => (float)unscaledNow;
-        public static float realtimeSinceStartup => (float)unscaledNow;
         public static int frameCount => Engine.frameCount;
     }
 
@@ -330,8 +323,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine(message);
-        public static void LogError(object message) => Console.Error.WriteLine(message);
         public static void LogException(Exception e) => Console.Error.WriteLine(e);
     }
 
