@@ -45,11 +45,10 @@ namespace UnityEngine
             if (go) go.transform.root.gameObject.dontDestroy = true;
         }
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static T[] FindObjectsOfType<T>() where T : Object =>
-            Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().Where(c => !c.destroyed).ToArray();
-        public static Object FindObjectOfType(Type type) =>
-            Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components)
-                .FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
+        public static T[] FindObjectsOfType<T>() where T : Object => ActiveComponents().OfType<T>().ToArray();
+        public static Object FindObjectOfType(Type type) => ActiveComponents().FirstOrDefault(type.IsInstanceOfType);
+        static IEnumerable<Component> ActiveComponents() =>
+            Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(c => !c.destroyed);
     }
 
     public sealed class GameObject : Object
@@ -345,7 +344,7 @@ namespace UnityEngine
         internal static readonly List<(Object obj, double due)> destroys = new List<(Object, double)>();
         internal static int frameCount;
         static double fixedAccumulator;
-        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
         /// <summary>Makes an object a prefab: kept out of the scene, never updated or found, only copied by Instantiate.</summary>
         public static GameObject MakePrefab(GameObject go)
@@ -383,13 +382,13 @@ namespace UnityEngine
                 try
                 {
                     Broadcast("FixedUpdate");
-                    foreach (var rb in Active<Rigidbody>()) rb.Step(Time.fixedDeltaTime);
+                    foreach (var rb in Object.FindObjectsOfType<Rigidbody>()) rb.Step(Time.fixedDeltaTime);
                 }
                 finally { Time.inFixedStep = false; }
             }
 
             Broadcast("Update");
-            foreach (var agent in Active<AI.NavMeshAgent>()) if (agent.enabled) agent.Step(Time.deltaTime);
+            foreach (var agent in Object.FindObjectsOfType<AI.NavMeshAgent>()) if (agent.enabled) agent.Step(Time.deltaTime);
 
             foreach (var c in coroutines.ToList())
                 if (!c.done && Ready(c)) Step(c);
@@ -427,10 +426,7 @@ namespace UnityEngine
 
         internal static IEnumerable<GameObject> SceneObjects() => objects.Where(g => g.inScene).ToList();
 
-        static List<T> Active<T>() where T : Component =>
-            SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).Where(c => !c.destroyed).ToList();
-
-        static List<MonoBehaviour> Behaviours() => Active<MonoBehaviour>();
+        static MonoBehaviour[] Behaviours() => Object.FindObjectsOfType<MonoBehaviour>();
 
         static void Broadcast(string method)
         {
@@ -440,15 +436,14 @@ namespace UnityEngine
 
         static MethodInfo Find(Type type, string name, int args)
         {
-            if (methods.TryGetValue((type, name), out var m) && (m == null || m.GetParameters().Length == args)) return m;
-            m = null;
+            if (methods.TryGetValue((type, name, args), out var m)) return m;
             for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
                 m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                     .FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args);
                 if (m != null) break;
             }
-            methods[(type, name)] = m;
+            methods[(type, name, args)] = m;
             return m;
         }
 
@@ -473,13 +468,13 @@ namespace UnityEngine
 
         internal static void Awaken(Component c)
         {
-            if (c is MonoBehaviour mb && !mb.awoken)
+            if (!(c is MonoBehaviour mb)) return;
+            if (!mb.awoken)
             {
                 mb.awoken = true;
                 Call(mb, "Awake");
-                if (mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy) Call(mb, "OnEnable");
             }
-            else if (c is MonoBehaviour on && on.enabled) Call(on, "OnEnable");
+            if (mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy) Call(mb, "OnEnable");
         }
 
         // While the host builds a loaded scene, Awake and OnEnable wait until the whole scene is there.
