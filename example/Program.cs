@@ -57,8 +57,8 @@ public static class Program
                 break;
             case "show":
                 foreach (var text in Object.FindObjectsOfType<Text>()) Console.WriteLine(text.name + ": " + text.text);
-                foreach (string name in words.Skip(1))
-                    if (Named(name)) Console.WriteLine(name + " at " + GameObject.Find(name).transform.position);
+                foreach (GameObject go in words.Skip(1).Select(Named))
+                    if (go) Console.WriteLine(go.name + " at " + go.transform.position);
                 break;
             default:
                 Console.WriteLine("unknown command");
