@@ -45,9 +45,7 @@ public static partial class Scenes
         Obj("Fixed Joystick", canvas).AddComponent<FixedJoystick>();
 
         // FirstStep turns the follow camera on and points it at the player.
-        GameObject camera = Obj("Main Camera", null, "MainCamera");
-        camera.transform.position = new Vector3(-20, 11.55f, 0);
-        camera.AddComponent<Camera>();
+        GameObject camera = MainCamera(new Vector3(-20, 11.55f, 0));
         var follow = camera.AddComponent<CameraController>();
         follow.offset = new Vector3(-10, 10, 0);
         follow.speed = 20;

@@ -6,9 +6,7 @@ public static partial class Scenes
 {
     static void Samples()
     {
-        var cam = Obj("Main Camera", null, "MainCamera");
-        cam.transform.position = new Vector3(0, 0, -10);
-        cam.AddComponent<Camera>();
+        MainCamera(new Vector3(0, 0, -10));
 
         var basics = Obj("Basics").AddComponent<Basics>();
         basics.cubeA = Obj("CubeA").transform;

@@ -47,5 +47,14 @@ public static partial class Scenes
         return go;
     }
 
+    /// <summary>The scene's "Main Camera", tagged MainCamera, with its Camera.</summary>
+    static GameObject MainCamera(Vector3 position = default)
+    {
+        var camera = Obj("Main Camera", null, "MainCamera");
+        camera.transform.position = position;
+        camera.AddComponent<Camera>();
+        return camera;
+    }
+
     static Text Label(string name, GameObject parent = null) => Obj(name, parent).AddComponent<Text>();
 }

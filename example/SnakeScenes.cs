@@ -8,8 +8,7 @@ public static partial class Scenes
     // the music kept across loads, and Service on the camera for the back key.
     static void GiveTheName()
     {
-        var camera = Obj("Main Camera", null, "MainCamera");
-        camera.AddComponent<Camera>();
+        var camera = MainCamera();
         camera.AddComponent<Service>();
         Obj("RandomName").AddComponent<RandomName>();
         var bgm = Obj("QDGameBGM");
@@ -110,9 +109,7 @@ public static partial class Scenes
         explosion.AddComponent<ParticleSystem>();
         explosion.AddComponent<CFX_AutoStopLoopedEffect>();
 
-        var camera = Obj("Main Camera", null, "MainCamera");
-        camera.transform.position = new Vector3(0, 30, -15);
-        camera.AddComponent<Camera>();
+        var camera = MainCamera(new Vector3(0, 30, -15));
         var global = camera.AddComponent<QDGlobal>();
         global.explosionColor = explosion;
         var follow = camera.AddComponent<QDCameraFollow>();

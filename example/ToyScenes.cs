@@ -29,8 +29,7 @@ public static partial class Scenes
         button.soundOff = new Sprite();
         button.audioSource = music;
 
-        var camera = Obj("Main Camera", null, "MainCamera");
-        camera.AddComponent<Camera>();
+        var camera = MainCamera();
         var global = camera.AddComponent<Global>();
         camera.AddComponent<Service>();
         global.lockImage = Obj("lockImage");
@@ -50,8 +49,7 @@ public static partial class Scenes
     // rings, loose toys, the kill message, the joystick and a name tag for each player.
     static void SampleScene()
     {
-        var camera = Obj("Main Camera", null, "MainCamera");
-        camera.AddComponent<Camera>();
+        var camera = MainCamera();
         var global = camera.AddComponent<Global>();
         camera.AddComponent<CameraFollow>();
         camera.AddComponent<Service>();

@@ -1,18 +1,16 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Host;
 
 /// <summary>The ball game (B1 to B7) in the example's scene Field.</summary>
 public class BallGameTests
 {
     const string P = "\"Player(Clone)\"", B = "\"Ball(Clone)\"";
-    static GameObject Go(string name) => GameObject.Find(name);
-    static GameManager Game => Go("GameManager").GetComponent<GameManager>();
-    static GameObject Player => Go("Player(Clone)");
-    static GameObject Ball => Go("Ball(Clone)");
+    static GameManager Game => Find("GameManager").GetComponent<GameManager>();
+    static GameObject Player => Find("Player(Clone)");
+    static GameObject Ball => Find("Ball(Clone)");
     static bool Kinematic(GameObject go) => go.GetComponent<Rigidbody>().isKinematic;
-    static void Near(Vector3 want, Vector3 got, float within = 1e-3f) =>
-        Assert.True((want - got).magnitude < within, want + " != " + got);
 
     /// <summary>Loads Field and presses the start button; both teams are out 0.1 s later.</summary>
     static void Kickoff()
@@ -51,7 +49,7 @@ public class BallGameTests
         Host.Do("run 1");
         Assert.Equal(90, Game.timeLeft);
         Host.Do("click Canvas StartGame", "run 9.8");
-        Assert.Equal("01 : 15", Go("Timer").GetComponent<UnityEngine.UI.Text>().text);
+        Assert.Equal("01 : 15", Text("Timer"));
         Assert.False(Game.gameOver);
         Host.Do("run 51");
         Assert.True(Game.gameOver);
@@ -108,7 +106,7 @@ public class BallGameTests
         Near(from + new Vector3(-4.5f, 0, 0), player.transform.position, 0.3f);
 
         // Without the ball the player flings RedOpponents away; each is replaced 2 s later.
-        GameObject b1 = Go("TeamB1"), b2 = Go("TeamB2");
+        GameObject b1 = Find("TeamB1"), b2 = Find("TeamB2");
         Host.Do($"touch {P} TeamB1", $"touch {P} TeamB2");
         Assert.Null(b1.GetComponent<Collider>());
         Assert.True(b1.GetComponent<Rigidbody>().velocity.y > 0);
@@ -120,7 +118,7 @@ public class BallGameTests
 
         // A touchdown: the win camera, slow motion, one point for team A.
         Host.Do($"touch {P} {B}", $"touch {P} BlueEnd");
-        Camera win = Go("Win Camera").GetComponent<Camera>();
+        Camera win = Find("Win Camera").GetComponent<Camera>();
         Assert.Equal(2, win.depth);
         Near(player.transform.position + new Vector3(0, 4, -8), win.transform.position);
         Assert.Equal(0.5f, Time.timeScale);
@@ -131,7 +129,7 @@ public class BallGameTests
     public void B5_AITeams()
     {
         Kickoff();
-        GameObject a0 = Go("TeamA0"), a1 = Go("TeamA1"), b0 = Go("TeamB0");
+        GameObject a0 = Find("TeamA0"), a1 = Find("TeamA1"), b0 = Find("TeamB0");
         var ai = a0.GetComponent<AIController>();
         Assert.Equal(Ball.transform, ai.Target);
         Vector3 from = a0.transform.position;
@@ -142,7 +140,7 @@ public class BallGameTests
         Host.Do($"touch TeamA0 {B}", "run 0.5");
         Assert.Equal(a0.transform, Ball.transform.parent);
         Near(new Vector3(0, 1.2f, 0.9f), Ball.transform.localPosition);
-        Assert.Equal(Go("BlueEnd").transform, ai.Target);
+        Assert.Equal(Find("BlueEnd").transform, ai.Target);
         Assert.Equal(new[] { "Idle1", "RunningWithoutBall", "RunningWithBall" }, a0.GetComponentInChildren<Animator>().triggers);
 
         // Team B tackles the carrier: the ball drops and the carrier is knocked back for 1 s.
@@ -168,7 +166,7 @@ public class BallGameTests
 
         Host.Do($"touch TeamB0 {B}", "touch TeamB0 RedEnd");
         Assert.Equal((0, 1), (Game.teamAScore, Game.teamBScore));
-        Assert.Equal(2, Go("Win Camera").GetComponent<Camera>().depth);
+        Assert.Equal(2, Find("Win Camera").GetComponent<Camera>().depth);
         Assert.Equal(0.5f, Time.timeScale);
     }
 
@@ -176,7 +174,7 @@ public class BallGameTests
     public void B6_OtherAI()
     {
         Kickoff();
-        GameObject red = Go("AIPlayer1"), other = Go("AIPlayer2");
+        GameObject red = Find("AIPlayer1"), other = Find("AIPlayer2");
         var ai = red.GetComponent<AIController>();
         Host.Do("run 0.1");
         Assert.Equal(Ball.transform, ai.Target);
@@ -192,7 +190,7 @@ public class BallGameTests
 
         Host.Do($"touch AIPlayer1 {B}");
         Assert.Equal(red.transform, Ball.transform.parent);
-        Assert.Equal(Go("BlueEnd").transform, ai.Target);
+        Assert.Equal(Find("BlueEnd").transform, ai.Target);
 
         // Another AI player knocks the carrier out: the ball drops, the carrier goes after 2 s.
         Host.Do("touch AIPlayer2 AIPlayer1");
@@ -213,12 +211,12 @@ public class BallGameTests
     public void B7_Reset()
     {
         Kickoff();
-        GameObject player = Player, a0 = Go("TeamA0"), b0 = Go("TeamB0");
+        GameObject player = Player, a0 = Find("TeamA0"), b0 = Find("TeamB0");
         Host.Do($"touch TeamA0 {B}", "touch TeamA0 BlueEnd", "run 0.9");
         Assert.True(Game.AddScore && player);
         Host.Do("run 0.2");
         Assert.Equal(1.5f, Time.timeScale);
-        Assert.Equal(-1, Go("Win Camera").GetComponent<Camera>().depth);
+        Assert.Equal(-1, Find("Win Camera").GetComponent<Camera>().depth);
         Assert.False(Game.AddScore);
         Assert.False(player || a0 || b0);
         Near(new Vector3(-10, 1.55f, 0), Player.transform.position);

@@ -19,4 +19,9 @@ static class Host
     {
         foreach (string command in commands) Program.Execute(command);
     }
+
+    public static GameObject Find(string name) => GameObject.Find(name);
+    public static string Text(string name) => Find(name).GetComponent<UnityEngine.UI.Text>().text;
+    public static void Near(Vector3 want, Vector3 got, float within = 0.02f) =>
+        Assert.True((want - got).magnitude < within, want + " != " + got);
 }

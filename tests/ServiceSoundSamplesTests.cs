@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Host;
 using Object = UnityEngine.Object;
 
 public class ServiceSoundSamplesTests
@@ -103,12 +104,12 @@ public class ServiceSoundSamplesTests
             service.GetVideoCallback("true");
         }
         Host.Do("click \"Main Camera\" RightButtonPlus");
-        Assert.True(GameObject.Find("lockImage").activeSelf);
+        Assert.True(Find("lockImage").activeSelf);
         Reward(99);
         Assert.Equal(1, PlayerPrefs.GetInt("UnLock1"));
         Assert.Equal(1, PlayerPrefs.GetInt("CurrentUnlock"));
-        Assert.Null(GameObject.Find("lockImage"));
-        Assert.Equal("", GameObject.Find("CurrentRequire").GetComponent<Text>().text);
+        Assert.Null(Find("lockImage"));
+        Assert.Equal("", Text("CurrentRequire"));
 
         Host.Do("click \"Main Camera\" CallVideo 1");
         service.GetVideoCallback("false");
@@ -116,7 +117,7 @@ public class ServiceSoundSamplesTests
         service.GetVideoCallback("true");
         Assert.Equal(500, Coin);
 
-        var playerLock = GameObject.Find("2").AddComponent<PlayerLock>();
+        var playerLock = Find("2").AddComponent<PlayerLock>();
         playerLock.isLock = true;
         PlayerPrefs.SetInt("2", 1);
         Reward(5);
@@ -281,8 +282,7 @@ public class ServiceSoundSamplesTests
         GlobalValue.AllSoundPlay = false;
     }
 
-    static void Near(Vector3 want, Vector3 got) => Assert.True((want - got).magnitude < 0.02f, $"{want} != {got}");
-    static Transform T(string name) => GameObject.Find(name).transform;
+    static Transform T(string name) => Find(name).transform;
 
     [Fact]
     public void X1_DOTweenSamples()
@@ -364,7 +364,7 @@ public class ServiceSoundSamplesTests
         Assert.Equal(0.55f, low, 2);
         Assert.InRange(high, 0.57f, 0.61f);
 
-        var text = GameObject.Find("Title").GetComponent<TextSpacing>();
+        var text = Find("Title").GetComponent<TextSpacing>();
         var vh = new VertexHelper();
         for (int n = 0; n < 3; n++)
             vh.AddUIVertexQuad(Enumerable.Range(0, 4).Select(v => new UIVertex { position = new Vector3(n * 10 + v, v, 0) }).ToArray());

@@ -5,15 +5,12 @@ using UnityEngine.AI;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Host;
 
 /// <summary>The snake game (GiveTheName, Tutorial, SampleScene3), jobs S1 to S9, then its rules.</summary>
 public class SnakeGameTests
 {
-    static GameObject Find(string name) => GameObject.Find(name);
-    static string Text(string name) => Find(name).GetComponent<Text>().text;
     static T Get<T>(string name) => Find(name).GetComponent<T>();
-    static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.01f) =>
-        Assert.True((expected - actual).magnitude < tolerance, $"expected {expected}, got {actual}");
 
     // Steers a diamond that brings the head back to where it started, then node 1, just behind the
     // head, meets node 9 ahead of it: the loop closes.

@@ -2,15 +2,13 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Host;
 
 /// <summary>The toy game (T1 to T7) in the example's scenes MNMainMenu and SampleScene.</summary>
 public class ToyGameTests
 {
-    static GameObject Go(string name) => GameObject.Find(name);
-    static string Text(string name) => Go(name).GetComponent<Text>().text;
     static Global Global => Camera.main.GetComponent<Global>();
     static int Ads => AndroidJavaObject.Calls.Count(c => c == "show_Inter_Ad()");
-    static void Near(Vector3 want, Vector3 got) => Assert.True((want - got).magnitude < 1e-3f, want + " != " + got);
 
     /// <summary>Starts a round from the menu, so the player's name tag reads the menu's name.</summary>
     static void Round(string name = null)
@@ -41,10 +39,10 @@ public class ToyGameTests
         Host.Load("MNMainMenu");
         Host.Do("click \"Main Camera\" RightButtonPlus");
         Assert.Equal(2, PlayerPrefs.GetInt("CurrentChar"));
-        foreach (Transform model in Go("PLayerMainMenu").transform)
+        foreach (Transform model in Find("PLayerMainMenu").transform)
             Assert.Same(Global.OurCharacterSprites[1], model.GetChild(0).GetComponent<SpriteRenderer>().sprite);
-        Assert.True(Go("2").GetComponent<MeshRenderer>().enabled);
-        Assert.False(Go("1").GetComponent<MeshRenderer>().enabled);
+        Assert.True(Find("2").GetComponent<MeshRenderer>().enabled);
+        Assert.False(Find("1").GetComponent<MeshRenderer>().enabled);
         Assert.True(Global.lockImage.activeSelf);
         Assert.Equal("0/ 5", Text("CurrentNum"));
         Assert.Equal("累计击杀5个敌人解锁", Text("CurrentRequire"));
@@ -64,7 +62,7 @@ public class ToyGameTests
         Host.Load("MNMainMenu");
         Host.Do("click \"Main Camera\" LeftButtonMinus");
         Assert.Equal(4, PlayerPrefs.GetInt("CurrentChar"));
-        Assert.Same(Global.OurCharacterSprites[3], Go("1").transform.GetChild(0).GetComponent<SpriteRenderer>().sprite);
+        Assert.Same(Global.OurCharacterSprites[3], Find("1").transform.GetChild(0).GetComponent<SpriteRenderer>().sprite);
         Host.Do("click \"Main Camera\" RightButtonPlus");
         Assert.Equal(1, PlayerPrefs.GetInt("CurrentChar"));
         Assert.Equal("", Text("CurrentNum"));
@@ -156,24 +154,24 @@ public class ToyGameTests
         Host.Load("SampleScene");
         Host.Do("run 0.5");
         Assert.Equal(9, Global.NumberOfPlayers);
-        Transform ring1 = Go("Ring1").transform;
+        Transform ring1 = Find("Ring1").transform;
         Near(new Vector3(0, 0, 4), ring1.GetChild(1).localPosition);
         Assert.Single(ring1.Cast<Transform>().Select(t => t.GetChild(0).GetComponent<SpriteRenderer>().sprite).Distinct());
 
         Host.Do("touch Ring2 Toy1 stay", "run 0.3");
-        var toy = Go("Toy1");
-        Assert.Same(Go("Ring2").transform, toy.transform.parent);
-        Assert.Equal(4.05f, Go("Ring2").GetComponent<SphereCollider>().radius, 4);
+        var toy = Find("Toy1");
+        Assert.Same(Find("Ring2").transform, toy.transform.parent);
+        Assert.Equal(4.05f, Find("Ring2").GetComponent<SphereCollider>().radius, 4);
         Assert.False(toy.GetComponent<SphereCollider>().enabled);
         Assert.True(toy.GetComponent<Rigidbody>().isKinematic);
-        Assert.Equal(1.02f, Go("Ai2").transform.localScale.x, 4);
+        Assert.Equal(1.02f, Find("Ai2").transform.localScale.x, 4);
 
         var last = ring1.GetChild(3).gameObject;
         Host.Do("touch Ring1 PlayerRing stay", "run 0.3");
         Assert.Null(last.transform.parent);
         Assert.NotEqual(Vector3.zero, last.GetComponent<Rigidbody>().velocity);
         Assert.Equal(3, ring1.childCount);
-        Assert.Equal(1 / 1.02f, Go("Ai1").transform.localScale.x, 4);
+        Assert.Equal(1 / 1.02f, Find("Ai1").transform.localScale.x, 4);
         Host.Do("run 0.5");
         Assert.Equal(Vector3.zero, last.GetComponent<Rigidbody>().velocity);
         Assert.True(last.GetComponent<SphereCollider>().enabled);
@@ -188,13 +186,13 @@ public class ToyGameTests
 
         // The empty ring 4 falls to the player's ring, ring 3 (emptied) to ring 1's.
         Host.Do("touch Ring4 PlayerRing stay");
-        Assert.Null(Go("Ai4"));
+        Assert.Null(Find("Ai4"));
         Assert.Equal(Text("AiName4"), Text("KilledName"));
         Assert.NotEmpty(Object.FindObjectsOfType<ParticleSystem>());
         Assert.Equal(1, PlayerPrefs.GetInt("MyKilled"));
         Assert.Equal("击败数 : 1", Text("myKilled"));
         Host.Do("touch Ring3 Ring1 stay", "touch Ring3 Ring1 stay");
-        Assert.Null(Go("Ai3"));
+        Assert.Null(Find("Ai3"));
         Assert.Equal(Text("AiName3"), Text("KilledName"));
         Assert.Equal(7, Global.NumberOfPlayers);
         Assert.Equal("总击败数 : 2", Text("allKilled"));
@@ -206,7 +204,7 @@ public class ToyGameTests
     public void T6_PlayerSteeringAndGrowth()
     {
         Host.Load("SampleScene");
-        var player = Go("Player").transform;
+        var player = Find("Player").transform;
         Host.Do("stick 1 0", "run 1");
         Near(new Vector3(-19, 0, 0), player.position);
         Global.gameStart = false;
@@ -227,14 +225,14 @@ public class ToyGameTests
     {
         Round("小明");
         Assert.Equal("小明", Text("OurPlayerName"));
-        Assert.Equal("小明", Go("PlayerHead").GetComponent<NamePosition>().name);
+        Assert.Equal("小明", Find("PlayerHead").GetComponent<NamePosition>().name);
         Assert.Contains(Text("AiName2"), ((TextAsset)Resources.Load("OurListOfNames")).text.Split('\n'));
-        Assert.Equal(Text("AiName2"), Go("Head2").GetComponent<NamePosition>().name);
+        Assert.Equal(Text("AiName2"), Find("Head2").GetComponent<NamePosition>().name);
 
         Host.Do("stick 1 0", "run 1");
         var camera = Camera.main;
-        Near(camera.WorldToScreenPoint(Go("PlayerHead").transform.position) + new Vector3(0, 30, 0), Go("OurPlayerName").transform.position);
+        Near(camera.WorldToScreenPoint(Find("PlayerHead").transform.position) + new Vector3(0, 30, 0), Find("OurPlayerName").transform.position);
         Host.Do("touch Ring4 PlayerRing stay");
-        Near(camera.WorldToScreenPoint(new Vector3(10000, 0, 0)), Go("AiName4").transform.position);
+        Near(camera.WorldToScreenPoint(new Vector3(10000, 0, 0)), Find("AiName4").transform.position);
     }
 }
