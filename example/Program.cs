@@ -87,7 +87,7 @@ public static class Program
         }
         string suffix = phase == "stay" ? "Stay" : phase == "exit" ? "Exit" : "Enter";
         if (own.isTrigger || theirs.isTrigger) go.SendMessage("OnTrigger" + suffix, theirs);
-        else go.SendMessage("OnCollision" + suffix, new Collision(theirs));
+        else go.SendMessage("OnCollision" + suffix, new Collision());
     }
 
     static List<string> Split(string line)

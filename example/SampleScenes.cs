@@ -40,7 +40,7 @@ public static partial class Scenes
         var effect = Obj("Effect");
         effect.AddComponent<ParticleSystem>();
         effect.AddComponent<CFX_AutoStopLoopedEffect>();
-        effect.AddComponent<CFX_Demo_Translate>().speed = new Vector3(1, 0, 0);
+        effect.AddComponent<CFX_Demo_Translate>();
 
         Obj("Button").AddComponent<ButtonBehavour>();
         var title = Label("Title");

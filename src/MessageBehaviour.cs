@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 
 /// <summary>
 /// Sits on the win or lose message, which stays hidden until the round ends.
@@ -9,7 +8,5 @@ public class MessageBehaviour : MonoBehaviour
     public void trig()
     {
         gameObject.SetActive(true);
-        // A short pop: up by 20% and back.
-        transform.DOScale(transform.localScale.x * 1.2f, .15f).SetLoops(2, LoopType.Yoyo);
     }
 }

@@ -22,25 +22,15 @@ public class QDGlobal : MonoBehaviour
         gameStart = true;
         if (SceneManager.GetActiveScene().name.Contains("SampleScene"))
         {
-            timer = 90;
             StartCoroutine("StartTimer");
         }
     }
 
     /// <summary>
-    /// Null entries sort lowest, then by SnakeController.Score ascending, so the leader ends up
-    /// last.
+    /// By SnakeController.Score ascending, so the leader ends up last.
     /// </summary>
     int ScoreComparison(GameObject a, GameObject b)
     {
-        if (a == null)
-        {
-            return b == null ? 0 : -1;
-        }
-        if (b == null)
-        {
-            return 1;
-        }
         return a.GetComponent<SnakeController>().Score.CompareTo(b.GetComponent<SnakeController>().Score);
     }
 

@@ -12,10 +12,7 @@ public class RandomName : MonoBehaviour
     void Awake()
     {
         instance = this;
-        nameLists.Clear();
         TextAsset textAsset = (TextAsset)Resources.Load("OurListOfNames");
-        if (textAsset == null)
-            return;
         foreach (string line in textAsset.text.Split('\n'))
         {
             string name = line.TrimEnd('\r');

@@ -27,7 +27,7 @@ public class TimeOut : MonoBehaviour
 			// must not outnumber OurPlayers, and rankScale needs as many entries.
 			if(Camera.main.GetComponent<QDGlobal>().OurPlayers[Camera.main.GetComponent<QDGlobal>().OurPlayers.Length-i-1].tag=="Player")
 			{
-				// Each player needs child 0 holding a child 1 with NamePostion.
+				// Each player needs child 0 holding a child 1 with NamePosition.
 				rankName[i].text = Camera.main.GetComponent<QDGlobal>().OurPlayers[Camera.main.GetComponent<QDGlobal>().OurPlayers.Length - i - 1].transform.GetChild(0).transform.GetChild(1).GetComponent<NamePosition>().name;                           
 				rankScale[i].text = Camera.main.GetComponent<QDGlobal>().OurPlayers[Camera.main.GetComponent<QDGlobal>().OurPlayers.Length - i - 1].GetComponent<SnakeController>().Score.ToString();                    
 			}	

@@ -343,7 +343,6 @@ public class ServiceSoundSamplesTests
         Assert.True(particles.isPlaying && move.enabled);
         Host.Do("run 0.2");
         Assert.False(particles.isPlaying || move.enabled);
-        Assert.Equal(2.5f, particles.transform.position.x, 1);
         particles.Play();
         Host.Do("run 3");
         Assert.True(particles.isPlaying);

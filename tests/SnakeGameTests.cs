@@ -314,14 +314,12 @@ public class SnakeGameTests
             var vertices = new List<Vector3>();
             var triangles = new List<int>();
             MeshUtils.TriangulatePoly(outline, 1, ref vertices, ref triangles);
-            var mesh = new Mesh { vertices = vertices.ToArray(), triangles = triangles.ToArray() };
-            mesh.RecalculateNormals();
-            Assert.All(triangles.Select(i => mesh.normals[i]), n => Near(Vector3.up, n));
             float covered = 0;
             for (int t = 0; t < triangles.Count; t += 3)
             {
                 var corners = triangles.Skip(t).Take(3).Select(i => vertices[i]).ToList();
-                covered += Mathf.Abs(Area(corners));
+                Assert.True(Area(corners) > 0);
+                covered += Area(corners);
                 Vector3 centre = (corners[0] + corners[1] + corners[2]) / 3;
                 Assert.False(centre.x > 1 && centre.x < 2 && centre.z > 1, $"triangle in the notch at {centre}");
             }

@@ -1,12 +1,4 @@
-// Stand-in for Cartoon FX's demo movement script: moves its transform by speed (world units per second) each frame.
+// Stand-in for Cartoon FX's demo movement script: src only switches it off, so it does nothing here.
 using UnityEngine;
 
-public class CFX_Demo_Translate : MonoBehaviour
-{
-    public Vector3 speed;
-
-    void Update()
-    {
-        transform.position = transform.position + speed * Time.deltaTime;
-    }
-}
+public class CFX_Demo_Translate : MonoBehaviour { }

@@ -4,8 +4,7 @@
 // value when it first runs, the frame after it is made; a duration of 0 applies the end value at
 // once, inside the call. Rotations tween their Euler angles (each axis the short way round unless
 // relative). A tween whose target object is destroyed is dropped, and so is one whose setter throws
-// (as in safe mode). Sequences drive their children by time position; Incremental loops on a
-// sequence replay it like Restart.
+// (as in safe mode). Sequences drive their children by time position.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -16,23 +15,17 @@ namespace DG.Tweening
     public delegate T DOGetter<out T>();
     public delegate void DOSetter<in T>(T pNewValue);
 
-    public enum LogBehaviour { Default, Verbose, ErrorsOnly }
+    public enum LogBehaviour { ErrorsOnly }
 
-    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum LoopType { Restart, Yoyo }
 
     public static class DOTween
     {
-        // When true, a finished tween leaves the updater; when false it stays there, idle.
-        internal static bool autoKill = true;
-
-        public static void Init(bool autoKill = true, bool useSafeMode = true, LogBehaviour logBehaviour = LogBehaviour.ErrorsOnly)
-        {
-            DOTween.autoKill = autoKill;
-        }
+        public static void Init(bool autoKill, bool useSafeMode, LogBehaviour logBehaviour) { }
 
         public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
         {
-            return Tweener.Make(null, () => getter(), v => setter(v), endValue, duration, false, false);
+            return Tweener.Make(null, () => getter(), v => setter(v), endValue, duration, false);
         }
 
         public static Sequence Sequence()
@@ -64,9 +57,9 @@ namespace DG.Tweening
             get { return loops < 0 ? float.PositiveInfinity : duration * Math.Max(loops, 1); }
         }
 
-        public float Duration(bool includeLoops = true)
+        public float Duration()
         {
-            return includeLoops ? FullDuration : duration;
+            return FullDuration;
         }
 
         internal abstract void Startup();
@@ -99,17 +92,17 @@ namespace DG.Tweening
         private Func<Vector3> getter;
         private Action<Vector3> setter;
         private Vector3 endValue, startValue, change;
-        private bool snapping, angles;
+        private bool angles;
 
         private Tweener() { }
 
         internal static Tweener Make(UnityEngine.Object target, Func<Vector3> getter, Action<Vector3> setter,
-            Vector3 endValue, float duration, bool snapping, bool angles)
+            Vector3 endValue, float duration, bool angles)
         {
             var t = new Tweener
             {
                 getter = getter, setter = setter, endValue = endValue, duration = duration,
-                snapping = snapping, angles = angles, target = target, hasTarget = (object)target != null,
+                angles = angles, target = target, hasTarget = (object)target != null,
             };
             if (duration <= 0f)
             {
@@ -148,12 +141,8 @@ namespace DG.Tweening
         {
             float p;
             if (loopType == LoopType.Yoyo) p = loop % 2 == 1 ? 1f - fraction : fraction;
-            else if (loopType == LoopType.Incremental) p = loop + fraction;
             else p = fraction;
-            Vector3 v = startValue + change * p;
-            if (snapping)
-                v = new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z));
-            setter(v);
+            setter(startValue + change * p);
         }
     }
 
@@ -281,7 +270,7 @@ namespace DG.Tweening
                 if (t.loops >= 0 && t.elapsed >= t.FullDuration)
                 {
                     t.complete = true;
-                    if (DOTween.autoKill) t.killed = true;
+                    t.killed = true;
                 }
             }
             tweens.RemoveAll(t => t.killed);
@@ -309,12 +298,12 @@ namespace DG.Tweening
     {
         private static Tweener Float(UnityEngine.Object target, Func<float> get, Action<float> set, float end, float duration)
         {
-            return Tweener.Make(target, () => new Vector3(get(), 0f, 0f), v => set(v.x), new Vector3(end, 0f, 0f), duration, false, false);
+            return Tweener.Make(target, () => new Vector3(get(), 0f, 0f), v => set(v.x), new Vector3(end, 0f, 0f), duration, false);
         }
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
         {
-            return Tweener.Make(target, () => target.position, v => target.position = v, endValue, duration, false, false);
+            return Tweener.Make(target, () => target.position, v => target.position = v, endValue, duration, false);
         }
 
         public static Tweener DOMoveX(this Transform target, float endValue, float duration)
@@ -331,12 +320,12 @@ namespace DG.Tweening
 
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping)
         {
-            return Tweener.Make(target, () => target.localPosition, v => target.localPosition = v, endValue, duration, snapping, false);
+            return Tweener.Make(target, () => target.localPosition, v => target.localPosition = v, endValue, duration, false);
         }
 
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration)
         {
-            return Tweener.Make(target, () => target.eulerAngles, v => target.rotation = Quaternion.Euler(v.x, v.y, v.z), endValue, duration, false, true);
+            return Tweener.Make(target, () => target.eulerAngles, v => target.rotation = Quaternion.Euler(v.x, v.y, v.z), endValue, duration, true);
         }
 
         public static Tweener DOScale(this Transform target, float endValue, float duration)
@@ -346,7 +335,7 @@ namespace DG.Tweening
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
-            return Tweener.Make(target, () => target.localScale, v => target.localScale = v, endValue, duration, false, false);
+            return Tweener.Make(target, () => target.localScale, v => target.localScale = v, endValue, duration, false);
         }
 
         public static Tweener DOScaleY(this Transform target, float endValue, float duration)

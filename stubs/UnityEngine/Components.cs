@@ -55,7 +55,7 @@ namespace UnityEngine
     public class SphereCollider : Collider { public float radius = 0.5f; }
     public class BoxCollider : Collider { }
     public class CapsuleCollider : Collider { }
-    public class MeshCollider : Collider { public bool convex; public Mesh sharedMesh; }
+    public class MeshCollider : Collider { public bool convex; }
     public class CharacterController : Collider
     {
         public void Move(Vector3 motion) => transform.position += motion;
@@ -71,20 +71,13 @@ namespace UnityEngine
         }
     }
 
-    public class Collision
-    {
-        public Collider collider;
-        public Collision(Collider collider) { this.collider = collider; }
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-    }
+    public class Collision { }
 
     public class Material : Object
     {
         public Color color = Color.white;
         public Texture mainTexture;
         public Material() { }
-        public Material(Material source) { color = source.color; mainTexture = source.mainTexture; name = source.name; }
     }
     public class Texture : Object { }
     public class Texture2D : Texture
@@ -120,24 +113,15 @@ namespace UnityEngine
             normals = n.Select(v => v.normalized).ToArray();
         }
     }
-    public class MeshFilter : Component
-    {
-        public Mesh sharedMesh;
-        public Mesh mesh { get => sharedMesh; set => sharedMesh = value; }
-    }
+    public class MeshFilter : Component { public Mesh sharedMesh; }
 
     public class Renderer : Component
     {
         public bool enabled = true;
         public Material material = new Material();
-        public Material sharedMaterial { get => material; set => material = value; }
     }
     public class MeshRenderer : Renderer { }
-    public class SpriteRenderer : Renderer
-    {
-        public Sprite sprite;
-        public Color color = Color.white;
-    }
+    public class SpriteRenderer : Renderer { public Sprite sprite; }
 
     public class Camera : Behaviour
     {
@@ -178,7 +162,6 @@ namespace UnityEngine
     {
         public bool isPlaying = true;
         public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
         public void Stop(bool withChildren)
         {
             isPlaying = false;
@@ -196,7 +179,6 @@ namespace UnityEngine
         public float volume = 1;
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
     }
 
     public class TextAsset : Object
@@ -247,13 +229,9 @@ namespace UnityEngine
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
         public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
         public static void SetInt(string key, int value) => values[key] = value;
-        public static float GetFloat(string key, float defaultValue = 0) => values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
-        public static void SetFloat(string key, float value) => values[key] = value;
         public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static void SetString(string key, string value) => values[key] = value;
-        public static bool HasKey(string key) => values.ContainsKey(key);
         public static void DeleteAll() => values.Clear();
-        public static void Save() { }
     }
 
     public class AndroidJavaObject
@@ -278,7 +256,6 @@ namespace UnityEngine
     public struct UIVertex
     {
         public Vector3 position;
-        public Color color;
     }
 }
 

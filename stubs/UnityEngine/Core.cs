@@ -57,10 +57,8 @@ namespace UnityEngine
         internal bool active = true;
         internal bool prefab, dontDestroy;
         public string tag = "Untagged";
-        public int layer;
         public Transform transform { get; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -69,7 +67,6 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public GameObject gameObject => this;
         internal bool inScene => !destroyed && !transform.root.gameObject.prefab;
         public bool activeSelf => active;
         public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
@@ -95,31 +92,22 @@ namespace UnityEngine
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
         public T[] GetComponents<T>() => components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray();
-        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive)
+        public T GetComponentInChildren<T>()
         {
-            if (!includeInactive && !activeInHierarchy) return default;
+            if (!activeInHierarchy) return default;
             T own = GetComponent<T>();
             if (own != null && !own.Equals(null)) return own;
             foreach (Transform child in transform)
             {
-                T found = child.gameObject.GetComponentInChildren<T>(includeInactive);
+                T found = child.gameObject.GetComponentInChildren<T>();
                 if (found != null && !found.Equals(null)) return found;
             }
             return default;
         }
 
 
-        public static GameObject Find(string name)
-        {
-            if (name.Contains('/'))
-            {
-                string[] parts = name.TrimStart('/').Split('/', 2);
-                return Engine.SceneObjects().Where(g => g.transform.parent == null && g.name == parts[0] && g.activeInHierarchy)
-                    .Select(g => g.transform.Find(parts[1])).FirstOrDefault(t => t && t.gameObject.activeInHierarchy)?.gameObject;
-            }
-            return Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-        }
+        public static GameObject Find(string name) =>
+            Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject FindGameObjectWithTag(string tag) =>
             Engine.SceneObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
@@ -138,12 +126,9 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
-        public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component
@@ -167,11 +152,10 @@ namespace UnityEngine
     {
         internal bool awoken, started;
 
-        public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-        public Coroutine StartCoroutine(string methodName, object value)
+        public Coroutine StartCoroutine(string methodName)
         {
             // A method that returns null instead of an iterator has simply run.
-            var routine = Engine.Call(this, methodName, value) as IEnumerator;
+            var routine = Engine.Call(this, methodName) as IEnumerator;
             return routine == null ? null : StartCoroutine(routine);
         }
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -260,7 +244,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 up => rotation * Vector3.up;
-        public Vector3 right => rotation * Vector3.right;
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -308,7 +291,6 @@ namespace UnityEngine
         public static float timeScale = 1;
         public static float fixedDeltaTime = 0.02f;
         public static float deltaTime => inFixedStep ? fixedDeltaTime : (float)frameDelta;
-        public static float unscaledDeltaTime => (float)unscaledFrameDelta;
         public static float time => (float)now;
         public static double timeAsDouble => now;
         public static int frameCount => Engine.frameCount;
@@ -575,7 +557,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
         {
-            var copy = new GameObject(source.name) { tag = source.tag, layer = source.layer };
+            var copy = new GameObject(source.name) { tag = source.tag };
             copy.active = source.activeSelf;
             map[source] = copy;
             map[source.transform] = copy.transform;
