@@ -51,7 +51,8 @@ public static partial class Scenes
     {
         var camera = MainCamera();
         var global = camera.AddComponent<Global>();
-        camera.AddComponent<CameraFollow>();
+        var follow = camera.AddComponent<CameraFollow>();
+        follow.CameraSize = 5;
         camera.AddComponent<Service>();
         global.CurrentLevel = Label("CurrentLevel");
         global.timerText = Label("timerText");
@@ -110,6 +111,8 @@ public static partial class Scenes
                 var control = player.AddComponent<PlayerControl>();
                 control.Speed = 5;
                 control.RotationSpeed = 5;
+                ring.AddComponent<ChildBehaviour>();
+                follow.Player = player.transform;
             }
             else
             {

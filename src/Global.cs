@@ -158,8 +158,8 @@ public class Global : MonoBehaviour
 		}
 	}
 	private void CallShowAds() {
-		// The interstitial is shown at most once per round. starttimer arms the flag, and
-		// whichever of win or loss comes first uses it.
+		// The interstitial is shown at most once per round. starttimer arms the flag, and the
+		// round's one result, a win or a loss, uses it.
 		if(isOneGame) {
 			isOneGame=false;
 			AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");  
@@ -333,7 +333,7 @@ public class Global : MonoBehaviour
 			timerText.text= Mathf.Floor(timer /60).ToString("0")+" : "+(timer%60).ToString("00");
 			StartCoroutine("StartTimer");
 		}
-		else if(timer==0)
+		else if(timer==0 && gameStart)
 		{
 
 			// The round is won only if the Player-tagged entry holds the most toys after the final

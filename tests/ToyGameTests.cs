@@ -146,6 +146,10 @@ public class ToyGameTests
         Assert.Equal("总击败数 : 9", Text("allKilled"));
         Assert.Equal(2, PlayerPrefs.GetInt("CurrentLevel"));
         Assert.Equal(1, Ads);
+        // The clock's end does not judge the won round again.
+        Host.Do("run 91");
+        Assert.False(Global.YouLose.activeSelf);
+        Assert.Equal(2, PlayerPrefs.GetInt("CurrentLevel"));
     }
 
     [Fact]
@@ -203,19 +207,31 @@ public class ToyGameTests
     [Fact]
     public void T6_PlayerSteeringAndGrowth()
     {
-        Host.Load("SampleScene");
+        Host.Load("MNMainMenu");
+        PlayerPrefs.SetInt("UnLock1", 1);
+        Host.Do("click \"Main Camera\" RightButtonPlus", "click \"Main Camera\" startgame");
         var player = Find("Player").transform;
         Host.Do("stick 1 0", "run 1");
         Near(new Vector3(-19, 0, 0), player.position);
+        Near(new Vector3(5, 0, 0), Camera.main.transform.position);
         Global.gameStart = false;
         Host.Do("run 1");
         Near(new Vector3(-19, 0, 0), player.position);
         Global.gameStart = true;
 
-        Host.Do("stick 0 0", "click Player Grow", "run 0.3");
+        // The player's ring picks up a loose toy, in the chosen character's sprite, and drops its
+        // last toy on another ring.
+        Transform ring = Find("PlayerRing").transform;
+        Host.Do("stick 0 0", "touch PlayerRing Toy1 stay", "run 0.3");
+        Assert.Equal(4, ring.childCount);
+        Near(new Vector3(0, 0, 4.05f), ring.GetChild(1).localPosition);
+        Assert.All(ring.Cast<Transform>(), t => Assert.Same(Global.OurCharacterSprites[1], t.GetChild(0).GetComponent<SpriteRenderer>().sprite));
         Assert.Equal(1.02f, player.localScale.x, 4);
         Assert.Equal(5 * 1.019f, Camera.main.orthographicSize, 4);
-        Host.Do("click Player Small", "run 0.3");
+        Host.Do("touch PlayerRing Ring1 stay", "run 0.3");
+        Assert.Null(Find("Toy1").transform.parent);
+        Assert.Equal(3, ring.childCount);
+        Assert.Equal(4f, ring.GetComponent<SphereCollider>().radius, 4);
         Assert.Equal(1f, player.localScale.x, 4);
         Assert.Equal(5f, Camera.main.GetComponent<CameraFollow>().CameraSize, 4);
     }
