@@ -101,6 +101,9 @@ public class AICollisionController : MonoBehaviour
                      GetComponent<AIController>().enabled = true;      //Ai自动控制组件
                  }
              }
+             else {
+                 numTime = 0;   //站立时计数时间归零
+             }
 
             //如果拥有足球，那么目的地是终点          
             if (thisData.isCarringBall) {

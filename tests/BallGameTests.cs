@@ -225,6 +225,21 @@ public class BallGameTests
         Assert.Equal((3, 3), (Game.teamA.Count(m => m), Game.teamB.Count(m => m)));
     }
 
+    /// <summary>A carrier whose tackler is flung before letting it up lies 4 s, the second time too.</summary>
+    [Fact]
+    public void EachKnockDownLastsFourSeconds()
+    {
+        Kickoff();
+        GameObject a0 = Find("TeamA0");
+        foreach (string b in new[] { "TeamB0", "TeamB1" })
+        {
+            Host.Do($"touch TeamA0 {B}", $"touch {b} TeamA0", $"touch {P} {b}", "run 2.6");
+            Assert.False(Kinematic(a0));
+            Host.Do("run 0.1");
+            Assert.True(Kinematic(a0));
+        }
+    }
+
     /// <summary>Up the stick runs +x on the field, right runs -z, in every quadrant.</summary>
     [Fact]
     public void JoystickAngleByQuadrant()
