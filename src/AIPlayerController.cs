@@ -46,6 +46,18 @@ public class AIPlayerController : MonoBehaviour
     /// </summary>
     private void Update()
     {
+        // After GameManager.Reset: the new player and ball; a ball still carried from before goes.
+        if (!playerCon)
+        {
+            playerCon = FindObjectOfType<PlayerController>();
+            Destroy(tempBall);
+            isAICarringBall = false;
+        }
+        if (!ballTrans)
+        {
+            ballTrans = GameObject.FindGameObjectWithTag("Ball").transform;
+        }
+
         if (playerCon.isCarringBall) 
         {
             destination = playerCon.transform;
@@ -101,8 +113,7 @@ public class AIPlayerController : MonoBehaviour
         {
             StartCoroutine(AICollidingWithBall(other));
         }
-
-        if (other.tag.Equals("Opponent") && !isAICarringBall)
+        else if (other.tag.Equals("Opponent") && !isAICarringBall)
         {
             StartCoroutine(AICollidingWithOutBall(other));
         }
@@ -146,6 +157,7 @@ public class AIPlayerController : MonoBehaviour
             ball.transform.parent = null;
             ball.GetComponent<CapsuleCollider>().enabled = true;
             ball.GetComponent<Rigidbody>().isKinematic = false;
+            isAICarringBall = false;
             // The trigger is re-enabled after the wait; if the object is destroyed first, the rest
             // never runs.
             GetComponent<SphereCollider>().enabled = false;

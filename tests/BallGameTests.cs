@@ -178,8 +178,18 @@ public class BallGameTests
         var ai = red.GetComponent<AIController>();
         Host.Do("run 0.1");
         Assert.Equal(Ball.transform, ai.Target);
+
+        // A carrier that meets the other AI player drops the ball and chases it again.
+        Host.Do($"touch AIPlayer1 {B}", "touch AIPlayer1 AIPlayer2");
+        Assert.Null(Ball.transform.parent);
+        Assert.Same(Ball.transform, ai.Target);
+
+        // After its touchdown both play the next kick-off, with one ball.
+        Host.Do("run 0.2", $"touch AIPlayer1 {B}", "touch AIPlayer1 BlueEnd", "run 0.5");
+        Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.tag == "Ball");
+        Assert.All(new[] { red, other }, p => Assert.Same(Ball.transform, p.GetComponent<AIController>().Target));
         Host.Do($"touch {P} {B}");
-        Assert.Equal(Player.transform, ai.Target);
+        Assert.Same(Player.transform, ai.Target);
 
         // It tackles the carrier: the ball drops and the player is pushed back for 0.45 s.
         Host.Do($"touch AIPlayer1 {P}");
