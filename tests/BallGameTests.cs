@@ -29,7 +29,7 @@ public class BallGameTests
         Near(new Vector3(0, 0.2f, 0), Ball.transform.position);
         var follow = Camera.main.GetComponent<CameraController>();
         Assert.True(follow.enabled);
-        Assert.Equal(Player.transform, follow.target);
+        Assert.Same(Player.transform, follow.target);
         Assert.Empty(Game.teamA);
 
         Host.Do("run 0.05");
@@ -91,7 +91,7 @@ public class BallGameTests
         GameObject player = Player;
         var control = player.GetComponent<PlayerController>();
         Host.Do($"touch {P} {B}");
-        Assert.Equal(player.transform, Ball.transform.parent);
+        Assert.Same(player.transform, Ball.transform.parent);
         Near(new Vector3(0, 1.25f, 1.25f), Ball.transform.localPosition);
         Assert.True(control.isCarringBall);
 
@@ -131,16 +131,16 @@ public class BallGameTests
         Kickoff();
         GameObject a0 = Find("TeamA0"), a1 = Find("TeamA1"), b0 = Find("TeamB0");
         var ai = a0.GetComponent<AIController>();
-        Assert.Equal(Ball.transform, ai.Target);
+        Assert.Same(Ball.transform, ai.Target);
         Vector3 from = a0.transform.position;
         Host.Do("run 0.5");
         Assert.InRange((a0.transform.position - from).magnitude, ai.speed * 0.75f - 0.1f, ai.speed * 0.75f);
         Near((Ball.transform.position - a0.transform.position).normalized, a0.transform.forward, 0.1f);
 
         Host.Do($"touch TeamA0 {B}", "run 0.5");
-        Assert.Equal(a0.transform, Ball.transform.parent);
+        Assert.Same(a0.transform, Ball.transform.parent);
         Near(new Vector3(0, 1.2f, 0.9f), Ball.transform.localPosition);
-        Assert.Equal(Find("BlueEnd").transform, ai.Target);
+        Assert.Same(Find("BlueEnd").transform, ai.Target);
         Assert.Equal(new[] { "Idle1", "RunningWithoutBall", "RunningWithBall" }, a0.GetComponentInChildren<Animator>().triggers);
 
         // Team B tackles the carrier: the ball drops and the carrier is knocked back for 1 s.
@@ -177,7 +177,7 @@ public class BallGameTests
         GameObject red = Find("AIPlayer1"), other = Find("AIPlayer2");
         var ai = red.GetComponent<AIController>();
         Host.Do("run 0.1");
-        Assert.Equal(Ball.transform, ai.Target);
+        Assert.Same(Ball.transform, ai.Target);
 
         // A carrier that meets the other AI player drops the ball and chases it again.
         Host.Do($"touch AIPlayer1 {B}", "touch AIPlayer1 AIPlayer2");
@@ -199,8 +199,8 @@ public class BallGameTests
         Assert.True(Kinematic(Player));
 
         Host.Do($"touch AIPlayer1 {B}");
-        Assert.Equal(red.transform, Ball.transform.parent);
-        Assert.Equal(Find("BlueEnd").transform, ai.Target);
+        Assert.Same(red.transform, Ball.transform.parent);
+        Assert.Same(Find("BlueEnd").transform, ai.Target);
 
         // Another AI player knocks the carrier out: the ball drops, the carrier goes after 2 s.
         Host.Do("touch AIPlayer2 AIPlayer1");
