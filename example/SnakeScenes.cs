@@ -64,7 +64,7 @@ public static partial class Scenes
         QDGlobal global = SnakeRound(out GameObject snake);
         global.timerText = Label("timerText");
 
-        var aiNode = Prefab("AiNode");
+        var aiNode = Prefab("AiNode", "Node");
         aiNode.AddComponent<MeshRenderer>();
         var ai = Obj("AiSnake", null, "Ai");
         ai.transform.position = new Vector3(40, 0, 40);
@@ -83,6 +83,8 @@ public static partial class Scenes
         behaviour.wanderRadius = 20;
         ai.AddComponent<PathExample>().pathLength = 100;
         ai.AddComponent<SnakeController>().Mat.col = Color.red;
+        // Its loops clear pieces too, with the player's kit.
+        LoopKit(ai, aiNode, global.gameObject, "AiNode ");
         global.OurPlayers = new[] { snake, ai };
 
         for (int n = 0; n < 3; n++)
@@ -102,7 +104,7 @@ public static partial class Scenes
     }
 
     // The camera (QDGlobal with the explosion, QDCameraFollow, the clearing sound), the joystick
-    // and the player's snake: head (eye, name holder), body nodes from the Node prefab.
+    // and the player's snake: head (eye, name holder), body nodes from the Node prefab, loop kit.
     static QDGlobal SnakeRound(out GameObject snake)
     {
         var explosion = Prefab("Explosion");
@@ -121,8 +123,6 @@ public static partial class Scenes
 
         var node = Prefab("Node", "Node");
         node.AddComponent<MeshRenderer>();
-        node.AddComponent<BoxCollider>().isTrigger = true;
-        node.AddComponent<CreateAmeshOnCollisionWithBody>();
 
         Color colour = new Color(0.2f, 0.6f, 1f);
         snake = Obj("Snake", null, "Player");
@@ -144,10 +144,7 @@ public static partial class Scenes
         path.pathLength = 100;
         path.MyCamera = camera;
         snake.AddComponent<SnakeController>().Mat.col = colour;
-        var mesh = snake.AddComponent<ExampleMesh>();
-        mesh.cam = camera;
-        mesh.ThisDestructColor = new Material();
-        snake.AddComponent<NodeLabels>();
+        LoopKit(snake, node, camera, "Node ");
         follow.FollowedObject = head.transform;
         return global;
     }
@@ -168,13 +165,26 @@ public static partial class Scenes
         return piece;
     }
 
-    // The host's labels for the body nodes, "Node 1", "Node 2", ... from the head back, so that
-    // touch can name each one (Instantiate names them all "Node(Clone)").
+    // A snake's loop kit: its body nodes' trigger BoxCollider and CreateAmeshOnCollisionWithBody,
+    // ExampleMesh on the snake, and the host's labels for the nodes.
+    static void LoopKit(GameObject snake, GameObject node, GameObject camera, string label)
+    {
+        node.AddComponent<BoxCollider>().isTrigger = true;
+        node.AddComponent<CreateAmeshOnCollisionWithBody>();
+        var mesh = snake.AddComponent<ExampleMesh>();
+        mesh.cam = camera;
+        mesh.ThisDestructColor = new Material();
+        snake.AddComponent<NodeLabels>().label = label;
+    }
+
+    // The host's labels for the body nodes, "Node 1", "Node 2", ... ("AiNode 1", ... on the Ai) from
+    // the head back, so that touch can name each one (Instantiate names them all "Node(Clone)").
     class NodeLabels : MonoBehaviour
     {
+        public string label;
         void LateUpdate()
         {
-            for (int i = 1; i < transform.childCount; i++) transform.GetChild(i).name = "Node " + i;
+            for (int i = 1; i < transform.childCount; i++) transform.GetChild(i).name = label + i;
         }
     }
 }

@@ -189,6 +189,15 @@ public class SnakeGameTests
         Host.Do("run 0.5");
         Assert.Null(Find("Mesh"));
 
+        // A loop of the wandering Ai snake clears a piece in its colour, scores and adds a part.
+        Random.InitState(0);
+        Host.Load("SampleScene3");
+        Host.Do("run 2.9", "touch \"AiNode 4\" \"AiNode 2\"", "touch Mesh Piece1");
+        var ai = Find("AiSnake");
+        Assert.Equal(Color.red, Get<MeshRenderer>("Block1").material.color);
+        Assert.Equal(10, ai.GetComponent<SnakeController>().Score);
+        Assert.Equal(7, ai.transform.childCount);
+
         // In the tutorial the block turns yellow, and the shape fades in, then out.
         Host.Load("Tutorial");
         CloseALoop();
