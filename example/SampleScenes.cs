@@ -46,6 +46,12 @@ public static partial class Scenes
         var title = Label("Title");
         title.text = "Samples";
         title.gameObject.AddComponent<TextSpacing>();
+
+        // The sound button (click SoundButton SoundOnAndOff) holds SoundManager and its music.
+        var sound = Obj("SoundButton");
+        var manager = sound.AddComponent<SoundManager>();
+        manager.audioSource = sound.AddComponent<AudioSource>();
+        manager.bg = new AudioClip();
     }
 
     /// <summary>A wheel collider under the car at (x, 0, z), with its visual wheel as child 0.</summary>

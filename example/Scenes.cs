@@ -17,6 +17,11 @@ public static partial class Scenes
         ["SampleScene3"] = SampleScene3,
         ["Field"] = Field,
         ["Samples"] = Samples,
+        ["GameStart1"] = GameStart,
+        ["GameStart2"] = GameStart,
+        ["FKCC"] = FKCC,
+        ["LXZZ"] = LXZZ,
+        ["InGame"] = InGame,
     };
     static bool installed;
 

@@ -19,6 +19,7 @@ public static partial class Scenes
             var model = Obj(n.ToString(), models);
             model.AddComponent<MeshRenderer>();
             model.AddComponent<DisableChar>();
+            model.AddComponent<PlayerLock>().isLock = n > 1;
             Obj("0", model).AddComponent<SpriteRenderer>();
         }
 

@@ -13,47 +13,18 @@ public class ServiceSoundSamplesTests
     static string Scene => SceneManager.GetActiveScene().name;
     static int Coin => PlayerPrefs.GetInt("Coin");
 
-    /// <summary>An object at the path (roots and children made as needed).</summary>
-    static GameObject Path(string path)
+    /// <summary>Loads the scene; its Service.</summary>
+    static Service Load(string scene)
     {
-        GameObject go = null;
-        foreach (string name in path.Split('/'))
-        {
-            Transform found = go ? go.transform.Find(name) : GameObject.Find(name)?.transform;
-            if (!found)
-            {
-                found = new GameObject(name).transform;
-                if (go) found.SetParent(go.transform);
-            }
-            go = found.gameObject;
-        }
-        return go;
+        Host.Load(scene);
+        return Object.FindObjectOfType<Service>();
     }
-
-    /// <summary>
-    /// One of the app's scenes that only Service knows (loaded when named; no builder, so empty): the
-    /// objects it looks up there, then "Service" with the menu's coin text and fifth game's lock.
-    /// </summary>
-    static Service Add(string scene, params string[] paths)
-    {
-        if (scene != null) Host.Load(scene);
-        foreach (string path in paths) Path(path);
-        var go = new GameObject("Service");
-        var menu = go.AddComponent<MNWJXXLscript>();
-        menu.CoinShowText = Path("Coins").AddComponent<Text>();
-        menu.Game5Lock = Path("Game5Lock");
-        var service = go.AddComponent<Service>();
-        Engine.Frame();
-        return service;
-    }
-
-    const string Buy1 = "Canvas/MainMenuBackground/Shop/MainMenuShop(Clone)/Commodity1/Buy1";
 
     [Fact]
     public void V1_Pay()
     {
-        var service = Add("GameStart1", Buy1);
-        var buy1 = Path(Buy1);
+        var service = Load("GameStart1");
+        var buy1 = Find("Buy1");
         int[] coins = { 500, 1000, 5000, 10000, 20000 };
         int total = 0;
         for (int n = 1; n <= 5; n++)
@@ -66,7 +37,7 @@ public class ServiceSoundSamplesTests
             service.GetPayCallback("true");
             total += coins[n - 1];
             Assert.Equal(total, Coin);
-            Assert.Equal(total.ToString(), Path("Coins").GetComponent<Text>().text);
+            Assert.Equal(total.ToString(), Text("Coins"));
             Assert.False(buy1.activeSelf);
         }
         Assert.Equal(1, GlobalValue.TheRecordNumber[0]);
@@ -82,26 +53,24 @@ public class ServiceSoundSamplesTests
     [Fact]
     public void V1_V3_AnswersWithoutCoinsKeepTheSavedCoins()
     {
-        var service = Add("GameStart1");
+        var service = Load("GameStart1");
         PlayerPrefs.SetInt("Coin", 3000);
-        var coins = Path("Coins").GetComponent<Text>();
         Host.Do("click Service CallPay9 7");
         service.GetPayCallback("true");
-        Assert.Equal(("3000", 3000), (coins.text, Coin));
+        Assert.Equal(("3000", 3000), (Text("Coins"), Coin));
         service.GetEx_ID("11");
-        Assert.Equal(("3000", 3000), (coins.text, Coin));
+        Assert.Equal(("3000", 3000), (Text("Coins"), Coin));
     }
 
     [Fact]
     public void V2_VideoRewards()
     {
-        Host.Load("MNMainMenu");
-        var service = Object.FindObjectOfType<Service>();
-        void Reward(int n)
+        var service = Load("MNMainMenu");
+        void Reward(int n, string on = "\"Main Camera\"")
         {
-            Host.Do($"click \"Main Camera\" CallVideo {n}");
+            Host.Do($"click {on} CallVideo {n}");
             Assert.Equal($"show_Inter_Video_Ad({n})", Calls.Last());
-            service.GetVideoCallback("true");
+            Object.FindObjectOfType<Service>().GetVideoCallback("true");
         }
         Host.Do("click \"Main Camera\" RightButtonPlus");
         Assert.True(Find("lockImage").activeSelf);
@@ -117,24 +86,23 @@ public class ServiceSoundSamplesTests
         service.GetVideoCallback("true");
         Assert.Equal(500, Coin);
 
-        var playerLock = Find("2").AddComponent<PlayerLock>();
-        playerLock.isLock = true;
+        var playerLock = Find("2").GetComponent<PlayerLock>();
         PlayerPrefs.SetInt("2", 1);
         Reward(5);
         Assert.False(playerLock.isLock);
         Assert.Equal(0, PlayerPrefs.GetInt("2"));
 
-        var cubes = new GameObject("CoinManager").AddComponent<DashyCube.CoinManager>();
-        Reward(9);
-        Assert.Equal(50, cubes.Coins);
-        Reward(11);
+        Host.Do("load FKCC");
+        Reward(9, "Service");
+        Assert.Equal(50, DashyCube.CoinManager.Instance.Coins);
+        Reward(11, "Service");
         Assert.Equal(4, PlayerPrefs.GetInt("NumberTime"));
     }
 
     [Fact]
     public void V3_ReviewsAndRedeemCodes()
     {
-        var service = Add("GameStart1");
+        var service = Load("GameStart1");
         Host.Do("click Service CallComment 1");
         Assert.Equal("show_Cm_Dialog(1)", Calls.Last());
         service.GetCmCallback("false");
@@ -144,7 +112,7 @@ public class ServiceSoundSamplesTests
         Assert.Equal("get_Show_Cm_Button()", Calls.Last());
         Host.Do("click Service CallComment 2");
         service.GetCmCallback("true");
-        Assert.False(service.GetComponent<MNWJXXLscript>().Game5Lock.activeSelf);
+        Assert.Null(Find("Game5Lock"));
         Assert.Equal(1, GlobalValue.TheRecordNumber[6]);
         Assert.Equal(1, PlayerPrefs.GetInt("TheRecordNumber_6"));
         Assert.Equal("get_Show_Cm_Button()", Calls.Last());
@@ -156,18 +124,15 @@ public class ServiceSoundSamplesTests
             int before = Coin;
             service.GetEx_ID(n.ToString());
             Assert.Equal(before + 500 * n, Coin);
-            Assert.Equal(Coin.ToString(), Path("Coins").GetComponent<Text>().text);
+            Assert.Equal(Coin.ToString(), Text("Coins"));
         }
     }
 
     [Fact]
     public void V4_ValuesFromAndroid()
     {
-        Host.Load("GameStart2");
-        PlayerPrefs.SetInt("TheRecordNumber_6", 1);
-        var service = Add(null);
+        var service = Load("GameStart2");
         Assert.Equal(new[] { "check_Budan_Now()", "get_Show_Video_Button()", "get_Show_Cm_Button()" }, Calls);
-        Assert.Equal(new[] { 0, 0, 0, 0, 0, 0, 1, 0, 0, 0 }, GlobalValue.TheRecordNumber);
         service.GetValueOfVideoCallback("1");
         service.GetValueOfCommentCallback("1");
         service.GetPercentCallback("30");
@@ -178,8 +143,11 @@ public class ServiceSoundSamplesTests
         GlobalValue.VideoAppear = GlobalValue.CommentAppear = 0;
         GlobalValue.UITpyeAppear = 1;
 
-        Host.Load("MNMainMenu");
+        PlayerPrefs.SetInt("TheRecordNumber_6", 1);
+        Calls.Clear();
+        Host.Do("load MNMainMenu");
         Assert.Equal(new[] { "get_Show_Video_Button()", "get_Show_Cm_Button()" }, Calls);
+        Assert.Equal(new[] { 0, 0, 0, 0, 0, 0, 1, 0, 0, 0 }, GlobalValue.TheRecordNumber);
     }
 
     [Fact]
@@ -200,43 +168,35 @@ public class ServiceSoundSamplesTests
         Assert.False(qdMusic);
         Assert.Equal("GameStart1", Scene);
 
-        Host.Load("FKCC");
-        var sound = new GameObject("SoundManager").AddComponent<DashyCube.SoundManager>();
-        Object.DontDestroyOnLoad(sound);
-        Add(null, "MainCanvas/BackmenuButton");
-        Path("MainCanvas/BackmenuButton").SetActive(false);
-        Host.Do("click Service GameExit");
-        Assert.Equal("FKCC", Scene);
-        Path("MainCanvas/BackmenuButton").SetActive(true);
-        Host.Do("click Service GameExit");
-        Assert.False(sound);
-        Assert.Equal("GameStart1", Scene);
-
-        Add("LXZZ", "Canvas1/Back");
-        Path("Canvas1/Back").SetActive(false);
-        Host.Do("click Service GameExit");
-        Assert.Equal("LXZZ", Scene);
-        Path("Canvas1/Back").SetActive(true);
-        Host.Do("click Service GameExit");
-        Assert.Equal("GameStart1", Scene);
+        // Each leaves only by its back button; FKCC drops its sound manager (kept across loads here).
+        foreach (var (scene, button) in new[] { ("FKCC", "BackmenuButton"), ("LXZZ", "Back") })
+        {
+            Host.Do("load " + scene);
+            var sound = Object.FindObjectOfType<DashyCube.SoundManager>();
+            Object.DontDestroyOnLoad(sound);
+            var back = Find(button);
+            back.SetActive(false);
+            Host.Do("click Service GameExit");
+            Assert.Equal(scene, Scene);
+            back.SetActive(true);
+            Host.Do("click Service GameExit");
+            Assert.False(sound);
+            Assert.Equal("GameStart1", Scene);
+        }
 
         GlobalValue.UITpyeAppear = 2;
-        Add("InGame");
-        Host.Do("click Service GameExit");
+        Host.Do("load InGame", "click Service GameExit");
         Assert.Equal("GameStart2", Scene);
         GlobalValue.UITpyeAppear = 1;
 
-        Add("GameStart1");
         Host.Do("click Service GameExit");
-        Assert.Equal(("gameExit()", "GameStart1"), (Calls.Last(), Scene));
+        Assert.Equal(("gameExit()", "GameStart2"), (Calls.Last(), Scene));
     }
 
     [Fact]
     public void V6_OtherAsks()
     {
-        Add("GameStart1", "Canvas/Information");
-        var info = Path("Canvas/Information");
-        info.SetActive(false);
+        Load("GameStart1");
         foreach (var (method, call) in new[] { ("CallInMenu", "in_Maps_Screen()"), ("CallInGame", "in_Game_Screen()"),
             ("CallCheckAgain", "checkSendFlag_Again()"), ("CallShowToast hi", "showToast(hi)"), ("OpenMoreGame", "JD_MoreGame()"),
             ("CallShowAdsLevel", "get_Show_Ad_Level()"), ("CallGetNoTest_BL", "get_NoTest_BL()") })
@@ -244,8 +204,9 @@ public class ServiceSoundSamplesTests
             Host.Do("click Service " + method);
             Assert.Equal(call, Calls.Last());
         }
+        Assert.Null(Find("Information"));
         Host.Do("click Service OpenInfo");
-        Assert.True(info.activeSelf);
+        Assert.NotNull(Find("Information"));
     }
 
     [Fact]
@@ -269,15 +230,12 @@ public class ServiceSoundSamplesTests
         Host.Do("load Tutorial", "load GiveTheName");
         Assert.Equal(new[] { qd }, Object.FindObjectsOfType<QDGameBGM>());
 
-        var go = new GameObject("Sound");
-        var manager = go.AddComponent<SoundManager>();
-        manager.audioSource = go.AddComponent<AudioSource>();
-        manager.bg = new AudioClip();
-        Engine.Frame();
+        Host.Do("load Samples");
+        var manager = Object.FindObjectOfType<SoundManager>();
         Assert.Equal((manager.bg, true, true), (manager.audioSource.clip, manager.audioSource.loop, manager.audioSource.isPlaying));
-        Host.Do("click Sound SoundOnAndOff");
+        Host.Do("click SoundButton SoundOnAndOff");
         Assert.Equal(0, manager.audioSource.volume);
-        Host.Do("click Sound SoundOnAndOff");
+        Host.Do("click SoundButton SoundOnAndOff");
         Assert.Equal(1, manager.audioSource.volume);
         GlobalValue.AllSoundPlay = false;
     }
