@@ -29,15 +29,21 @@ public class ChildBehaviour : MonoBehaviour {
     {
         for(int i = 0; i <= transform.childCount-1; i++)
         {
-            float angle  = i *Mathf.PI * 2 / transform.childCount;
-            Vector3 pos  = new Vector3(Mathf.Cos(angle),0, Mathf.Sin(angle)) * radius;
-
             transform.GetChild(i).transform.DOKill();
-            transform.GetChild(i).transform.DOLocalMove(pos, duration, false);
+            transform.GetChild(i).transform.DOLocalMove(Slot(i), duration, false);
             transform.GetChild(i).GetComponent<RotateAroundParent>().look();
             transform.GetChild(i).transform.LookAt(transform);
             transform.GetChild(i).transform.GetChild(0).GetComponent<SpriteRenderer>().sprite=MySp;
         }
+    }
+
+    /// <summary>
+    /// Toy i's slot: the circle of `radius` shared out evenly among the toys.
+    /// </summary>
+    Vector3 Slot(int i)
+    {
+        float angle  = i *Mathf.PI * 2 / transform.childCount;
+        return new Vector3(Mathf.Cos(angle),0, Mathf.Sin(angle)) * radius;
     }
 
     void OnTriggerStay(Collider Col)
@@ -79,10 +85,7 @@ public class ChildBehaviour : MonoBehaviour {
     {
         for(int i = 0; i <= transform.childCount-1; i++)
         {
-            float angle  = i *Mathf.PI * 2 / transform.childCount;
-            Vector3 pos  = new Vector3(Mathf.Cos(angle),0, Mathf.Sin(angle)) * radius;
-
-            transform.GetChild(i).transform.localPosition = pos;
+            transform.GetChild(i).transform.localPosition = Slot(i);
             transform.GetChild(i).transform.GetChild(0).transform.localRotation =Quaternion.Euler(90, -90, 0);
             transform.GetChild(i).transform.LookAt(transform);
         }
