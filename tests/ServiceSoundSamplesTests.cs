@@ -289,8 +289,11 @@ public class ServiceSoundSamplesTests
     public void X3_Effects()
     {
         Host.Load("Samples");
+        var wobble = T("WobblePath");
+        wobble.SetParent(new GameObject("Turned").transform);
+        wobble.parent.Rotate(new Vector3(0, 0, 90));
         Host.Do("run 0.5");
-        Near(new Vector3(0, Mathf.Sin(Time.time * 10), 0), T("WobblePath").localPosition);
+        Near(new Vector3(0, Mathf.Sin(Time.time * 10), 0), wobble.localPosition);
         var normalize = Object.FindObjectOfType<NormalizeVisualizer>();
         Near(new Vector3(0.6f, 0, 0.8f), normalize.NormalizedVector);
         Near(new Vector3(0.6f, 0, 0.8f), normalize.transform.forward);
