@@ -116,9 +116,11 @@ public class DestructorBehaviour : MonoBehaviour
     /// </summary>
     void vibrator()
     {
-        AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-        jo.Call("show_Phone_Vibrator");
+        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+        {
+            jo.Call("show_Phone_Vibrator");
+        }
 
     }
 }

@@ -59,7 +59,7 @@ public class GetTheName : MonoBehaviour
 
     public void GetPlayerName()
     {
-        string name = RandomName.instance.nameLists[Random.Range(0, RandomName.instance.nameLists.Count - 1)];
+        string name = RandomName.instance.nameLists[Random.Range(0, RandomName.instance.nameLists.Count)];
 
         if (name == string.Empty)
         {

@@ -110,7 +110,7 @@ public class Global : MonoBehaviour
     }
     public void GetPlayerName()
     {
-		string Name=RandomName.instance.nameLists[Random.Range(0,RandomName.instance.nameLists.Count-1)];
+		string Name=RandomName.instance.nameLists[Random.Range(0,RandomName.instance.nameLists.Count)];
 		if(Name==string.Empty)
 		{
 			PlayerPrefs.SetString("MNName", "迷你");

@@ -123,7 +123,10 @@ public class PathExample : MonoBehaviour
                 // 400 points, child 5 uses index 200. The rounded index stays below path.Count.
                 Vector3 dir = (path[index - 1] - transform.GetChild(i).position).normalized;
 
-                transform.GetChild(i).rotation = Quaternion.LookRotation(dir);
+                if (dir.magnitude > 0)
+                {
+                    transform.GetChild(i).rotation = Quaternion.LookRotation(dir);
+                }
                 // Lerps from an older point toward the newer path[index - 1], so nodes glide
                 // between samples instead of stepping.
                 transform.GetChild(i).position = Vector3.Lerp(path[index], path[index - 1], interp);

@@ -9,6 +9,7 @@ public class PlayerKilledMessage : MonoBehaviour
     public string namekilled;
     public void trig()
     {
+        StopAllCoroutines();
         StartCoroutine("msg");
     }
     IEnumerator msg()

@@ -234,7 +234,7 @@ namespace UnityEngine
         public static void DeleteAll() => values.Clear();
     }
 
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         /// <summary>Every call made to the Android side, as "method(arg, ...)".</summary>
         public static readonly List<string> Calls = new List<string>();
@@ -246,6 +246,7 @@ namespace UnityEngine
             Calls.Add(call);
             Console.WriteLine("[Android] " + call);
         }
+        public void Dispose() { }
     }
     public class AndroidJavaClass : AndroidJavaObject
     {
@@ -266,6 +267,7 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
+        public bool isLoaded { get; internal set; }
     }
 
     public static class SceneManager
@@ -274,12 +276,13 @@ namespace UnityEngine.SceneManagement
         static bool unloading;
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
-        public static Scene GetActiveScene() => new Scene { name = active };
+        /// <summary>While a scene's objects are destroyed on a load, it no longer counts as loaded.</summary>
+        public static Scene GetActiveScene() => new Scene { name = active, isLoaded = !unloading };
 
         /// <summary>The load happens at the end of the frame (or at the start of the next, when asked outside one).</summary>
         public static void LoadScene(string sceneName)
         {
-            if (!unloading) pending = sceneName;
+            pending = sceneName;
         }
 
         internal static void LoadPending()

@@ -58,6 +58,8 @@ namespace UnityEngine
         internal bool prefab, dontDestroy;
         public string tag = "Untagged";
         public Transform transform { get; }
+        /// <summary>Every object counts as in the active scene.</summary>
+        public SceneManagement.Scene scene => SceneManagement.SceneManager.GetActiveScene();
 
         public GameObject(string name)
         {
