@@ -23,11 +23,11 @@ public class DestructorBehaviour : MonoBehaviour
         // destroyed. Inside them, Update handles the fade.
         if (!SceneManager.GetActiveScene().name.Contains("SampleScene"))
         {
-            StartCoroutine("cc");
+            StartCoroutine("FadeAndDestroy");
         }
     }
 
-    IEnumerator cc()
+    IEnumerator FadeAndDestroy()
     {
         GetComponent<Renderer>().material.DOFade(1, 0.5f);
         yield return new WaitForSecondsRealtime(0.5f);

@@ -76,7 +76,7 @@ public class Global : MonoBehaviour
 			}
 			currentName.text=PlayerPrefs.GetString("MNName");	 
 			playerName.text=PlayerPrefs.GetString("MNName");
-			DDD();
+			RefreshLockState();
 
 			for(int i=0; i<PLayerMainMenu.transform.childCount;i++)
 			{
@@ -216,7 +216,7 @@ public class Global : MonoBehaviour
 
 
 
-	public void DDD()
+	public void RefreshLockState()
 	{
 		if(PlayerPrefs.GetInt("CurrentChar",1)-1==0)
 		{
@@ -286,7 +286,7 @@ public class Global : MonoBehaviour
 		}
 
 
-		DDD();
+		RefreshLockState();
 	}
 
 
@@ -313,7 +313,7 @@ public class Global : MonoBehaviour
 			}
 		}
 
-		DDD();
+		RefreshLockState();
 	}
 	IEnumerator StartTimer ()
 	{

@@ -17,9 +17,9 @@ public class RotateAroundParent : MonoBehaviour
     }
     public void Force()
     {
-        StartCoroutine("Fo");
+        StartCoroutine("Forcing");
     }
-    IEnumerator Fo()
+    IEnumerator Forcing()
     {
         // Zero duration sets the scale immediately.
         transform.DOScale(1f, 0f);

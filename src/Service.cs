@@ -195,7 +195,7 @@ public class Service : MonoBehaviour
                 #region 魔法方块开锁物品2
                 PlayerPrefs.SetInt("UnLock" + (PlayerPrefs.GetInt("CurrentUnlock") + 1), 1);
                 PlayerPrefs.SetInt("CurrentUnlock", PlayerPrefs.GetInt("CurrentUnlock") + 1);
-                gameObject.GetComponent<Global>().DDD();
+                gameObject.GetComponent<Global>().RefreshLockState();
                 
                 #endregion
                
