@@ -97,7 +97,7 @@ public class AiBehaviour : MonoBehaviour
     public void AddNewPart()
     {
         // New parts copy the head's rotation and scale and are parented under this object.
-        Transform NewPart = (Instantiate(PartBodyPrefab, Vector3.zero, SnakeParts[0].rotation) as GameObject).transform;
+        Transform NewPart = Instantiate(PartBodyPrefab, Vector3.zero, SnakeParts[0].rotation).transform;
         NewPart.localScale = SnakeParts[0].localScale;
         NewPart.SetParent(transform);
         // Add to the List

@@ -74,7 +74,7 @@ public class DestructorBehaviour : MonoBehaviour
                 // Each cleared piece is worth 10 points and one Grow step for the owning snake.
                 controller.gameObject.GetComponent<SnakeController>().Score += 10;
 
-                GameObject part = Instantiate(explosionparticle, col.gameObject.transform.parent.position, transform.rotation);
+                Instantiate(explosionparticle, col.gameObject.transform.parent.position, transform.rotation);
                 Destroy(col.gameObject);
 
                 controller.Grow(1);
@@ -98,7 +98,7 @@ public class DestructorBehaviour : MonoBehaviour
                 col.transform.parent.GetComponent<MeshRenderer>().material.color = Color.yellow;
 
 
-                GameObject part = Instantiate(explosionparticle, col.gameObject.transform.parent.position, transform.rotation);
+                Instantiate(explosionparticle, col.gameObject.transform.parent.position, transform.rotation);
                 Destroy(col.gameObject);
 
                 Camera.main.GetComponent<AudioSource>().Play();

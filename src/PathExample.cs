@@ -114,7 +114,7 @@ public class PathExample : MonoBehaviour
             for (int i = 1; i < transform.childCount; i++)
             {
                 // What percent along the snake are we?
-                float p = (float)i / (float)transform.childCount;
+                float p = (float)i / transform.childCount;
 
                 // we want to move to p along the array of path positions
                 int index = Mathf.RoundToInt(path.Count * p);
@@ -164,7 +164,7 @@ public class PathExample : MonoBehaviour
             for (int i = 1; i < transform.childCount; i++)
             {
                 // What percent along the snake are we?
-                float p = (float)i / (float)transform.childCount;
+                float p = (float)i / transform.childCount;
 
                 // we want to move to p along the array of path positions
                 int index = Mathf.RoundToInt(path.Count * p);

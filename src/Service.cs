@@ -42,17 +42,13 @@ public class Service : MonoBehaviour
     {
         if (SceneManager.GetActiveScene().name == "LXZZ")
         {
-            GameObject obj;
             //游戏难关
-            obj = GameObject.Find("Canvas1");
-            Back = obj.transform.Find("Back").gameObject;
+            Back = GameObject.Find("Canvas1").transform.Find("Back").gameObject;
         }
         if (SceneManager.GetActiveScene().name == "FKCC")
         {
             //购物
-            GameObject obj;
-            obj = GameObject.Find("MainCanvas");
-            BackmenuButton = obj.transform.Find("BackmenuButton").gameObject;
+            BackmenuButton = GameObject.Find("MainCanvas").transform.Find("BackmenuButton").gameObject;
             soundManager = FindObjectOfType<DashyCube.SoundManager>();
         }
     }
@@ -286,8 +282,7 @@ public class Service : MonoBehaviour
     }
     public void GetValueOfVideoCallback(string str)
     {
-        int num = int.Parse(str);
-        GlobalValue.VideoAppear = num;
+        GlobalValue.VideoAppear = int.Parse(str);
     }
 
 
@@ -300,8 +295,7 @@ public class Service : MonoBehaviour
     }
     public void GetValueOfCommentCallback(string str)
     {
-        int num = int.Parse(str);
-        GlobalValue.CommentAppear = num;
+        GlobalValue.CommentAppear = int.Parse(str);
     }
 
     //兑换码
@@ -368,8 +362,7 @@ public class Service : MonoBehaviour
     }
     public void GetPercentCallback(string str)
     {
-        int num = int.Parse(str);
-        GlobalValue.GetNoTest_BL = num;
+        GlobalValue.GetNoTest_BL = int.Parse(str);
     }
 
     //查看是否需要补单
@@ -399,8 +392,7 @@ public class Service : MonoBehaviour
     }
     public void GetShowAdsLevel(string str)
     {
-        int num = int.Parse(str);
-        GlobalValue.GetShowAdsLevel = num;
+        GlobalValue.GetShowAdsLevel = int.Parse(str);
     }
 
     //弹出插屏广告
@@ -514,15 +506,13 @@ public class Service : MonoBehaviour
     }
     public void GetUIType(string str)
     {
-        int num = int.Parse(str);
-        GlobalValue.UITpyeAppear = num;
+        GlobalValue.UITpyeAppear = int.Parse(str);
     }
 
     //调用信息界面
     public void OpenInfo()
     {
-        GameObject obj = GameObject.Find("Canvas");
-        GameObject gameInfo = obj.transform.Find("Information").gameObject;
+        GameObject gameInfo = GameObject.Find("Canvas").transform.Find("Information").gameObject;
         if (gameInfo != null)
         {
             gameInfo.SetActive(true);
