@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Host;
 
-/// <summary>The ball game (B1 to B7) in the example's scene Field.</summary>
+/// <summary>The ball game in the example's scene Field.</summary>
 public class BallGameTests
 {
     const string P = "\"Player(Clone)\"", B = "\"Ball(Clone)\"";
@@ -20,7 +20,7 @@ public class BallGameTests
     }
 
     [Fact]
-    public void B1_KickOff()
+    public void KickOff()
     {
         Host.Load("Field");
         Host.Do("click Canvas StartGame");
@@ -42,7 +42,7 @@ public class BallGameTests
     }
 
     [Fact]
-    public void B2_MatchClock()
+    public void MatchClock()
     {
         Host.Load("Field");
         GameManager.timer = null;
@@ -57,7 +57,7 @@ public class BallGameTests
     }
 
     [Fact]
-    public void B3_PlayerRunning()
+    public void PlayerRunning()
     {
         Kickoff();
         var anim = Player.GetComponentInChildren<CharacterAnimations>();
@@ -85,7 +85,7 @@ public class BallGameTests
     }
 
     [Fact]
-    public void B4_PlayerBallPlay()
+    public void PlayerBallPlay()
     {
         Kickoff();
         GameObject player = Player;
@@ -126,7 +126,7 @@ public class BallGameTests
     }
 
     [Fact]
-    public void B5_AITeams()
+    public void AITeams()
     {
         Kickoff();
         GameObject a0 = Find("TeamA0"), a1 = Find("TeamA1"), b0 = Find("TeamB0");
@@ -171,7 +171,7 @@ public class BallGameTests
     }
 
     [Fact]
-    public void B6_OtherAI()
+    public void OtherAI()
     {
         Kickoff();
         GameObject red = Find("AIPlayer1"), other = Find("AIPlayer2");
@@ -218,7 +218,7 @@ public class BallGameTests
     }
 
     [Fact]
-    public void B7_Reset()
+    public void Reset()
     {
         Kickoff();
         GameObject player = Player, a0 = Find("TeamA0"), b0 = Find("TeamB0");

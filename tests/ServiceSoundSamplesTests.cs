@@ -21,7 +21,7 @@ public class ServiceSoundSamplesTests
     }
 
     [Fact]
-    public void V1_Pay()
+    public void Pay()
     {
         var service = Load("GameStart1");
         var buy1 = Find("Buy1");
@@ -51,7 +51,7 @@ public class ServiceSoundSamplesTests
     }
 
     [Fact]
-    public void V1_V3_AnswersWithoutCoinsKeepTheSavedCoins()
+    public void AnswersWithoutCoinsKeepTheSavedCoins()
     {
         var service = Load("GameStart1");
         PlayerPrefs.SetInt("Coin", 3000);
@@ -63,7 +63,7 @@ public class ServiceSoundSamplesTests
     }
 
     [Fact]
-    public void V2_VideoRewards()
+    public void VideoRewards()
     {
         var service = Load("MNMainMenu");
         void Reward(int n, string on = "\"Main Camera\"")
@@ -100,7 +100,7 @@ public class ServiceSoundSamplesTests
     }
 
     [Fact]
-    public void V3_ReviewsAndRedeemCodes()
+    public void ReviewsAndRedeemCodes()
     {
         var service = Load("GameStart1");
         Host.Do("click Service CallComment 1");
@@ -129,7 +129,7 @@ public class ServiceSoundSamplesTests
     }
 
     [Fact]
-    public void V4_ValuesFromAndroid()
+    public void ValuesFromAndroid()
     {
         var service = Load("GameStart2");
         Assert.Equal(new[] { "check_Budan_Now()", "get_Show_Video_Button()", "get_Show_Cm_Button()" }, Calls);
@@ -151,7 +151,7 @@ public class ServiceSoundSamplesTests
     }
 
     [Fact]
-    public void V5_BackKey()
+    public void BackKey()
     {
         GlobalValue.UITpyeAppear = 2;
         Host.Load("MNMainMenu");
@@ -194,7 +194,7 @@ public class ServiceSoundSamplesTests
     }
 
     [Fact]
-    public void V6_OtherAsks()
+    public void OtherAsks()
     {
         Load("GameStart1");
         foreach (var (method, call) in new[] { ("CallInMenu", "in_Maps_Screen()"), ("CallInGame", "in_Game_Screen()"),
@@ -210,7 +210,7 @@ public class ServiceSoundSamplesTests
     }
 
     [Fact]
-    public void A1_Sound()
+    public void Sound()
     {
         GlobalValue.AllSoundPlay = true;
         Host.Load("MNMainMenu");
@@ -243,7 +243,7 @@ public class ServiceSoundSamplesTests
     static Transform T(string name) => Find(name).transform;
 
     [Fact]
-    public void X1_DOTweenSamples()
+    public void DOTweenSamples()
     {
         Host.Load("Samples");
         Host.Do("run 1");
@@ -266,7 +266,7 @@ public class ServiceSoundSamplesTests
     }
 
     [Fact]
-    public void X2_AraSamples()
+    public void AraSamples()
     {
         Host.Load("Samples");
         T("FrontLeftVisual").localPosition = new Vector3(0, 5, 0);
@@ -286,7 +286,7 @@ public class ServiceSoundSamplesTests
     }
 
     [Fact]
-    public void X3_Effects()
+    public void Effects()
     {
         Host.Load("Samples");
         var wobble = T("WobblePath");

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Host;
 
-/// <summary>The snake game (GiveTheName, Tutorial, SampleScene3), jobs S1 to S9, then its rules.</summary>
+/// <summary>The snake game (GiveTheName, Tutorial, SampleScene3).</summary>
 public class SnakeGameTests
 {
     static T Get<T>(string name) => Find(name).GetComponent<T>();
@@ -22,7 +22,7 @@ public class SnakeGameTests
         Enumerable.Range(0, p.Count).Sum(i => p[i].z * p[(i + 1) % p.Count].x - p[i].x * p[(i + 1) % p.Count].z);
 
     [Fact]
-    public void S1_NameAndCharacterMenu()
+    public void NameAndCharacterMenu()
     {
         GlobalValue.VideoAppear = 0;
         Host.Load("GiveTheName");
@@ -67,7 +67,7 @@ public class SnakeGameTests
     }
 
     [Fact]
-    public void S2_SnakeSteering()
+    public void SnakeSteering()
     {
         Host.Load("Tutorial");
         Assert.Equal(10, Find("Snake").transform.childCount);
@@ -94,7 +94,7 @@ public class SnakeGameTests
     }
 
     [Fact]
-    public void S3_BodyTrailAndGrowth()
+    public void BodyTrailAndGrowth()
     {
         Host.Load("Tutorial");
         Host.Do("run 2.5");
@@ -121,7 +121,7 @@ public class SnakeGameTests
     }
 
     [Fact]
-    public void S4_LoopClosureBuildsTheShape()
+    public void LoopClosureBuildsTheShape()
     {
         Host.Load("Tutorial");
         CloseALoop();
@@ -168,7 +168,7 @@ public class SnakeGameTests
     }
 
     [Fact]
-    public void S5_ClearingAndScore()
+    public void ClearingAndScore()
     {
         Host.Load("SampleScene3");
         CloseALoop();
@@ -213,7 +213,7 @@ public class SnakeGameTests
     }
 
     [Fact]
-    public void S6_AiSnakes()
+    public void AiSnakes()
     {
         Random.InitState(6);
         Host.Load("SampleScene3");
@@ -234,7 +234,7 @@ public class SnakeGameTests
     }
 
     [Fact]
-    public void S7_RoundEndAndResults()
+    public void RoundEndAndResults()
     {
         GlobalValue.VideoAppear = 0;
         Host.Load("SampleScene3");
@@ -250,7 +250,7 @@ public class SnakeGameTests
     }
 
     [Fact]
-    public void S8_Tutorial()
+    public void Tutorial()
     {
         Host.Load("Tutorial");
         Transform hint = Find("HintSnake").transform;
@@ -292,7 +292,7 @@ public class SnakeGameTests
     }
 
     [Fact]
-    public void S9_CameraFollows()
+    public void CameraFollows()
     {
         Host.Load("Tutorial");
         Host.Do("run 1");

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Host;
 
-/// <summary>The toy game (T1 to T7) in the example's scenes MNMainMenu and SampleScene.</summary>
+/// <summary>The toy game in the example's scenes MNMainMenu and SampleScene.</summary>
 public class ToyGameTests
 {
     static Global Global => Camera.main.GetComponent<Global>();
@@ -19,7 +19,7 @@ public class ToyGameTests
     }
 
     [Fact]
-    public void T1_PlayerName()
+    public void PlayerName()
     {
         Host.Load("MNMainMenu");
         Assert.Equal("迷你", Text("currentName"));
@@ -34,7 +34,7 @@ public class ToyGameTests
     }
 
     [Fact]
-    public void T2_CharacterChoiceAndUnlock()
+    public void CharacterChoiceAndUnlock()
     {
         Host.Load("MNMainMenu");
         Host.Do("click \"Main Camera\" RightButtonPlus");
@@ -80,7 +80,7 @@ public class ToyGameTests
     }
 
     [Fact]
-    public void T3_StartRound()
+    public void StartRound()
     {
         Host.Load("MNMainMenu");
         Host.Do("click \"Main Camera\" RightButtonPlus", "click \"Main Camera\" startgame", "run 0.1");
@@ -95,7 +95,7 @@ public class ToyGameTests
     }
 
     [Fact]
-    public void T4_RoundClockAndResult()
+    public void RoundClockAndResult()
     {
         GlobalValue.VideoAppear = 0;
         Round();
@@ -153,7 +153,7 @@ public class ToyGameTests
     }
 
     [Fact]
-    public void T5_ToyRings()
+    public void ToyRings()
     {
         Host.Load("SampleScene");
         Host.Do("run 0.5");
@@ -205,7 +205,7 @@ public class ToyGameTests
     }
 
     [Fact]
-    public void T6_PlayerSteeringAndGrowth()
+    public void PlayerSteeringAndGrowth()
     {
         Host.Load("MNMainMenu");
         PlayerPrefs.SetInt("UnLock1", 1);
@@ -237,7 +237,7 @@ public class ToyGameTests
     }
 
     [Fact]
-    public void T7_NameTags()
+    public void NameTags()
     {
         Round("小明");
         Assert.Equal("小明", Text("OurPlayerName"));
