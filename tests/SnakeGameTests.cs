@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Host;
 
-/// <summary>The snake game (GiveTheName, Tutorial, SampleScene3).</summary>
+/// <summary>The snake game (GiveTheName, Tutorial, SampleScene3): its jobs, then its rules.</summary>
 public class SnakeGameTests
 {
     static T Get<T>(string name) => Find(name).GetComponent<T>();
